@@ -148,7 +148,7 @@ namespace soldier
         /// truncated to 8 bits, so -1 as Z_WORD gives FF FF. An unlisted size returns an empty
         /// list.
         /// </summary>
-        protected List<Byte> EncodeOper(Int64 pValue, zlen pSize, Boolean pSign)
+        protected List<Byte> EncodeOper(Int64 pValue, zlen pSize, Boolean pSign = false)
         {
             List<Byte> value = new List<Byte>();
 
@@ -178,7 +178,7 @@ namespace soldier
         /// Reads little-endian at pAdr, so pMem must hold pSize bytes from there. Signed Z_WORD FE
         /// FF gives -2; unsigned gives 65534.
         /// </summary>
-        protected Int64 DecodeOper(Byte[] pMem, UInt16 pAdr, zlen pSize, Boolean pSign)
+        protected Int64 DecodeOper(Byte[] pMem, UInt16 pAdr, zlen pSize, Boolean pSign = false)
         {
             if (pSign)
             {
@@ -226,7 +226,7 @@ namespace soldier
         /// </summary>
         protected String DecodeParamValue(StrVariables pVar, zlen pSize, Boolean pSign)
         {
-            if (pVar.bank == eventBanks.BASE)
+            if (pVar.bank == eventBanks.NONE)
             {
                 // Traitement SIGN
                 if (pSign)
@@ -265,7 +265,7 @@ namespace soldier
             }
         }
 
-        protected String DecodeCondition(String pOpe1, String pOpe2, eventConditions pCond)
+        protected static String DecodeCondition(String pOpe1, String pOpe2, eventConditions pCond)
         {
             switch(pCond)
             {
@@ -333,7 +333,7 @@ namespace soldier
         {
             String result;
 
-            if (pVar.bank == eventBanks.BASE)
+            if (pVar.bank == eventBanks.NONE)
                 return pVar.address.ToString();
             else
             {

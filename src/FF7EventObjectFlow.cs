@@ -74,7 +74,7 @@ namespace soldier
         /// at the computed address. CalculateJump stores the distance minus a per-opcode count, so
         /// for a round trip pJmp must include that count.
         /// </summary>
-        protected void SearchTargetEvent(UInt16 pJmp, Boolean pBack)
+        protected void SearchTargetEvent(UInt16 pJmp, Boolean pBack = false)
         {
             if (!pBack && (this.Address + pJmp) == (UInt32)CurrentScript.Length)
             {
@@ -106,7 +106,7 @@ namespace soldier
         /// 0x100 - 5 = 0x1B. A backward JMPB stores Address minus the target's address, with no
         /// reduction.
         /// </summary>
-        protected UInt16 CalculateJump(Boolean pLong)
+        protected UInt16 CalculateJump(Boolean pLong = false)
         {
             Int32 index = this.CurrentScript.IndexOf(this.Jump);
             if (index < 0 && this.Jump != null)

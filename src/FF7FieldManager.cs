@@ -1670,7 +1670,7 @@ namespace soldier
                     // the image section when page_y is 1. To that are added the row (srcY × width
                     // in bytes), the column (srcX × bytes per pixel) and the texture page (128
                     // bytes per page step).
-                    UInt32 pixelsource = 12 + headerPal.size + (page_y == 1? headerImg.size : 0) + tile.srcY * widthTex + tile.srcX * dephx + tex_x * 0x80;
+                    UInt32 pixelsource = (UInt32)(12 + headerPal.size + (page_y == 1? headerImg.size : 0) + tile.srcY * widthTex + tile.srcX * dephx + tex_x * 0x80);
                     // Chaque tile est décrite par son endroit dans la texture à l'origine,
                     // son endroit dans le modèle, et la texture à regarder.
 

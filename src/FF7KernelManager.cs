@@ -483,7 +483,7 @@ namespace soldier
                 }
 
                 string compressedMessage 
-                    = ((pNum >= kernelSections.District_1 && pNum <= kernelSections.District_8) 
+                    = ((pNum >= kernelSections.CommandDescr && pNum <= kernelSections.KeyItemDescr) 
                         || pNum == kernelSections.BattleText) ? CompressMessage(encodedMessage, lstCompressed) : encodedMessage;
                 // A message of at most one byte, in practice just the end marker, is not written;
                 // its offset points one byte back, at the previous message's end marker.
@@ -494,7 +494,7 @@ namespace soldier
                 else
                 {
                     compressedMessage = "";
-                    if (((pNum >= kernelSections.District_1 && pNum <= kernelSections.District_8) 
+                    if (((pNum >= kernelSections.CommandDescr && pNum <= kernelSections.KeyItemDescr) 
                         || pNum == kernelSections.BattleText))
                         lstCompressed.RemoveAt(lstCompressed.Count - 1);
                     ms.Seek(iAddress, SeekOrigin.Begin);

@@ -1097,7 +1097,7 @@ namespace soldier
                 {
                     // Any FF7Exception here is caught and ignored, including the size one thrown
                     // just below, so an oversized .DAT still goes ahead.
-                    fileSize = FF7FieldManager.Decompress(pBuffer).LongLength;
+                    fileSize = FF7FieldManager.Decompress(pBuffer).Length;
                     if (fileSize > m_myParams.MAX_DAT_SIZE)
                         throw new FF7Exception(String.Format("File [{2}] is too big ({0} bytes > {1} bytes MAX), it cannot be used by the game!", fileSize, m_myParams.MAX_DAT_SIZE, pFileToAdd));
                 }

@@ -342,4 +342,78 @@ namespace soldier {
 		public byte blending;
 		public byte state;
 	}
+
+	/** BSX File Header **/
+	public struct StrFileHeader {
+		public UInt32 size_file;
+		public UInt32 offset_section2;
+	}
+
+	/* Colour of a vertex or a polygon */
+	public struct StrBaseColor {
+		public byte r;
+		public byte g;
+		public byte b;
+	}
+
+	/* Coloured Vertices */
+	public struct StrColor {
+		public byte v;
+		public byte n;
+		public StrBaseColor c;
+	}
+
+	/* Coloured and Textured Vertices */
+	public struct StrColorTex {
+		public byte v;
+		public byte n;
+		public byte t;
+		public StrBaseColor c;
+	}
+
+	/** Call of a script by another one **/
+	public struct StrCall {
+		public UInt16 entity;
+		public UInt16 script;
+		public UInt16 evt;
+	}
+
+	/** data_areaXX of a field file **/
+	public struct StrDataArea {
+		public Byte[] data;
+		public UInt32 size;
+	}
+
+	/** Background tile: where it is drawn and where it is taken from **/
+	internal struct StrLayer1Tile {
+		public Int16 cibleX;
+		public Int16 cibleY;
+		public Byte srcX;
+		public Byte srcY;
+		public UInt16 palID;
+	}
+
+	/** Background tile: texture page and colour depth **/
+	internal struct StrLayer2Tile {
+		public Byte page_x;
+		public Byte page_y;
+		public Byte deph;
+	}
+
+	/** window.bin font section **/
+	public struct StrFont {
+		public Byte[] header;
+		public Byte[] clut;
+		public Byte[] picHeader;
+		public Byte[] picData;
+	}
+
+	/** Files tables of the disc image that UpdateFile rewrites **/
+	public enum FatFile {
+		FIELD = 0,
+		YAMADA = 1
+	}
 }
+
+// FF7UpdateManager names this namespace in its usings; the disc tables' types live in soldier.
+namespace soldier.kernel { }

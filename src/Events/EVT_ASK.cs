@@ -55,9 +55,9 @@ namespace soldier.Events
             set { Params["LastChoice"] = value; }
         }
 
-        public Events.StrVariables Choice
+        public StrVariables Choice
         {
-            get { return new Events.StrVariables((Events.eventBanks)Params["Bank"], (long)Params["Value"]); }
+            get { return new StrVariables((eventBanks)Params["Bank"], (long)Params["Value"]); }
             set { Params["Bank"] = (ushort)value.bank; Params["Value"] = (ushort)(value.address); }
         }
 

@@ -17,9 +17,9 @@ namespace soldier.Events
             _properties.Add("Entity");
         }
 
-        public soldier.Globals.StrVariables Destination
+        public StrVariables Destination
         {
-            get { return (new soldier.Globals.StrVariables((soldier.Globals.eventBanks)Params["BankT"], Params["ValueT"])); }
+            get { return (new StrVariables((eventBanks)Params["BankT"], Params["ValueT"])); }
             set
             {
                 Params["BankT"] = (byte)value.bank;
@@ -38,7 +38,7 @@ namespace soldier.Events
             // EncodeData writes in that same order.
             this.Params.Add("BankT", this.Data[1]);
             this.Params.Add("Entity", this.Data[2]);
-            this.Params.Add("ValueT", this.DecodeOper(this.Data, 3, (soldier.Globals.zlen)soldier.Globals.zlen.Z_BYTE));
+            this.Params.Add("ValueT", this.DecodeOper(this.Data, 3, (zlen)zlen.Z_BYTE));
         }
 
         internal override void EncodeData()
@@ -52,7 +52,7 @@ namespace soldier.Events
             NewFlow.Add(this.EntityID);
             // The destination address is written as a single byte, so an address above 255 cannot
             // be stored in this instruction.
-            NewFlow.AddRange(this.EncodeOper(this.Destination.address, soldier.Globals.zlen.Z_BYTE));
+            NewFlow.AddRange(this.EncodeOper(this.Destination.address, zlen.Z_BYTE));
 
             this.Data = NewFlow.ToArray();
         }

@@ -42,7 +42,7 @@ namespace soldier.Events
 			// differs.
 			this.Params.Add("Bank", this.Data[1]);
 			this.Params.Add("PartyMember", this.Data[2]);
-			this.Params.Add( "Value", FF7EventObject.DecodeOper( this.Data, 3, zlen.Z_BYTE, false ) );
+			this.Params.Add( "Value", DecodeOper( this.Data, 3, zlen.Z_BYTE, false ) );
 		}
 
         internal override void EncodeData()
@@ -52,7 +52,7 @@ namespace soldier.Events
             arr.Add( (byte)this.OpCode );
             arr.Add( (byte)this.Destination.bank );
             arr.Add( (byte)this.Member );
-            arr.AddRange( FF7EventObject.EncodeOper( this.Destination.address, zlen.Z_BYTE, false ) );
+            arr.AddRange( EncodeOper( this.Destination.address, zlen.Z_BYTE, false ) );
             this.Data = arr.ToArray();
         }
 

@@ -214,15 +214,15 @@ namespace soldier.Events
         /// </summary>
         public bool Camera
         {
-            get { return (Params["Buttons"] & (ushort)eventKeys.BTN_CAMERA) != 0 ? true : false; }
+            get { return (Params["Buttons"] & (ushort)eventKeys.SPE_CAMERA) != 0 ? true : false; }
             set
             {
                 if (Params.ContainsKey("Buttons"))
-                    Params["Buttons"] &= unchecked((ushort)~eventKeys.BTN_CAMERA);
+                    Params["Buttons"] &= unchecked((ushort)~eventKeys.SPE_CAMERA);
                 else
                     Params["Buttons"] = 0;
 
-                Params["Buttons"] += (ushort)(value ? eventKeys.BTN_CAMERA : 0);
+                Params["Buttons"] += (ushort)(value ? eventKeys.SPE_CAMERA : 0);
             }
         }
         /// <summary>
@@ -230,15 +230,15 @@ namespace soldier.Events
         /// </summary>
         public bool Assist
         {
-            get { return (Params["Buttons"] & (ushort)eventKeys.BTN_ASSIST) != 0 ? true : false; }
+            get { return (Params["Buttons"] & (ushort)eventKeys.SPE_ASSIST) != 0 ? true : false; }
             set
             {
                 if (Params.ContainsKey("Buttons"))
-                    Params["Buttons"] &= unchecked((ushort)~eventKeys.BTN_ASSIST);
+                    Params["Buttons"] &= unchecked((ushort)~eventKeys.SPE_ASSIST);
                 else
                     Params["Buttons"] = 0;
 
-                Params["Buttons"] += (ushort)(value ? eventKeys.BTN_ASSIST : 0);
+                Params["Buttons"] += (ushort)(value ? eventKeys.SPE_ASSIST : 0);
             }
         }
         /// <summary>
@@ -246,15 +246,15 @@ namespace soldier.Events
         /// </summary>
         public bool Target
         {
-            get { return (Params["Buttons"] & (ushort)eventKeys.BTN_TARGET) != 0 ? true : false; }
+            get { return (Params["Buttons"] & (ushort)eventKeys.SPE_TARGET) != 0 ? true : false; }
             set
             {
                 if (Params.ContainsKey("Buttons"))
-                    Params["Buttons"] &= unchecked((ushort)~eventKeys.BTN_TARGET);
+                    Params["Buttons"] &= unchecked((ushort)~eventKeys.SPE_TARGET);
                 else
                     Params["Buttons"] = 0;
 
-                Params["Buttons"] += (ushort)(value ? eventKeys.BTN_TARGET : 0);
+                Params["Buttons"] += (ushort)(value ? eventKeys.SPE_TARGET : 0);
             }
         }
 

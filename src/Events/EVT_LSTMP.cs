@@ -17,9 +17,9 @@ namespace soldier.Events
             _properties.Add("Value");
         }
 
-        public soldier.Globals.StrVariables MapId
+        public StrVariables MapId
         {
-            get { return (new soldier.Globals.StrVariables((soldier.Globals.eventBanks)Params["Bank"], Params["Value"])); }
+            get { return (new StrVariables((eventBanks)Params["Bank"], Params["Value"])); }
             set
             {
                 Params["Bank"] = (byte)value.bank;
@@ -35,7 +35,7 @@ namespace soldier.Events
             this.Params.Add("Bank", this.Data[1]);
             // The value is a single byte at offset 2, so on encode any address above 255 is
             // expected to be cut down to one byte by EncodeOper.
-            this.Params.Add("Value", this.DecodeOper(this.Data, 2, (soldier.Globals.zlen)soldier.Globals.zlen.Z_BYTE));
+            this.Params.Add("Value", this.DecodeOper(this.Data, 2, (zlen)zlen.Z_BYTE));
         }
 
         internal override void EncodeData()
@@ -46,7 +46,7 @@ namespace soldier.Events
 
             NewFlow.Add((byte)this.OpCode);
             NewFlow.Add((byte)this.MapId.bank);
-            NewFlow.AddRange(this.EncodeOper(this.MapId.address, soldier.Globals.zlen.Z_BYTE));
+            NewFlow.AddRange(this.EncodeOper(this.MapId.address, zlen.Z_BYTE));
 
             this.Data = NewFlow.ToArray();
         }

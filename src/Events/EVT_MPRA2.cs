@@ -21,9 +21,9 @@ namespace soldier.Events
 
         public byte IdWindow { get { return ((byte)Params["IdWindow"]); } set { Params["IdWindow"] = value; } }
 
-        public soldier.Globals.StrVariables Value
+        public StrVariables Value
         {
-            get { return (new soldier.Globals.StrVariables((soldier.Globals.eventBanks)Params["Bank"], Params["Value"])); }
+            get { return (new StrVariables((eventBanks)Params["Bank"], Params["Value"])); }
             set
             {
                 Params["Bank"] = (byte)value.bank;
@@ -41,7 +41,7 @@ namespace soldier.Events
             // The byte order in the file is opcode, bank, window, variable, then a 16-bit value at
             // offset 4, which is why the keys here are added out of order.
             this.Params.Add("Bank", this.Data[1]);
-            this.Params.Add("Value", this.DecodeOper(this.Data, 4, (soldier.Globals.zlen)soldier.Globals.zlen.Z_WORD));
+            this.Params.Add("Value", this.DecodeOper(this.Data, 4, (zlen)zlen.Z_WORD));
             this.Params.Add("IdWindow", this.Data[2]);
             this.Params.Add("IdVariable", this.Data[3]);
         }
@@ -58,7 +58,7 @@ namespace soldier.Events
             NewFlow.Add((byte)this.Value.bank);
             NewFlow.Add(this.IdWindow);
             NewFlow.Add(this.IdVariable);
-            NewFlow.AddRange(this.EncodeOper(this.Value.address, soldier.Globals.zlen.Z_WORD));
+            NewFlow.AddRange(this.EncodeOper(this.Value.address, zlen.Z_WORD));
 
             this.Data = NewFlow.ToArray();
         }

@@ -51,8 +51,8 @@ namespace soldier.Events
             // which is the reverse of the IF layout.
             this.Params.Add( "SrcBank", this.Data[ 1 ] & 15 );
             this.Params.Add( "DstBank", this.Data[ 1 ] >> 4 );
-            this.Params.Add( "SrcValue", FF7EventObject.DecodeOper( this.Data, 3, zlen.Z_BYTE, false ) );
-            this.Params.Add( "DstValue", FF7EventObject.DecodeOper( this.Data, 2, zlen.Z_BYTE, false ) );
+            this.Params.Add( "SrcValue", DecodeOper( this.Data, 3, zlen.Z_BYTE, false ) );
+            this.Params.Add( "DstValue", DecodeOper( this.Data, 2, zlen.Z_BYTE, false ) );
 		}
 
         internal override void EncodeData()
@@ -63,9 +63,9 @@ namespace soldier.Events
             // The destination has to be written first so that the bank byte and the operand order
             // match DecodeData.
             arr.Add( (byte)( (ushort)this.Destination.bank << 4 ) );
-            arr.AddRange( FF7EventObject.EncodeOper( this.Destination.address, zlen.Z_BYTE, false ) );
+            arr.AddRange( EncodeOper( this.Destination.address, zlen.Z_BYTE, false ) );
             arr[ 1 ] += (byte)(ushort)this.Source.bank;
-            arr.AddRange( FF7EventObject.EncodeOper( this.Source.address, zlen.Z_BYTE, false ) );
+            arr.AddRange( EncodeOper( this.Source.address, zlen.Z_BYTE, false ) );
             this.Data = arr.ToArray();
         }
 

@@ -51,8 +51,8 @@ namespace soldier.Events
             this.Params.Add( "DstBank", this.Data[ 1 ] >> 4 );
             // The source is read as signed 16-bit starting at byte 3, just after the one-byte
             // destination.
-            this.Params.Add("SrcValue", FF7EventObject.DecodeOper( this.Data, 3, zlen.Z_WORD, true ) );
-            this.Params.Add("DstValue", FF7EventObject.DecodeOper( this.Data, 2, zlen.Z_BYTE, false ) );
+            this.Params.Add("SrcValue", DecodeOper( this.Data, 3, zlen.Z_WORD, true ) );
+            this.Params.Add("DstValue", DecodeOper( this.Data, 2, zlen.Z_BYTE, false ) );
 		}
 
         internal override void EncodeData()
@@ -61,9 +61,9 @@ namespace soldier.Events
             List<byte> arr = new List<byte>();
             arr.Add( (byte)this.OpCode);
             arr.Add((byte)( (ushort)this.Destination.bank << 4 ));
-            arr.AddRange( FF7EventObject.EncodeOper( this.Destination.address, zlen.Z_BYTE, false ) );
+            arr.AddRange( EncodeOper( this.Destination.address, zlen.Z_BYTE, false ) );
             arr[1] += (byte)(ushort)this.Source.bank;
-            arr.AddRange( FF7EventObject.EncodeOper( this.Source.address, zlen.Z_WORD, true ) );
+            arr.AddRange( EncodeOper( this.Source.address, zlen.Z_WORD, true ) );
 
             this.Data = arr.ToArray();
         }

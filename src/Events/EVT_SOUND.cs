@@ -19,9 +19,9 @@ namespace soldier.Events
             _properties.Add("ValueD");
         }
 
-        public soldier.Globals.StrVariables SoundID
+        public StrVariables SoundID
         {
-            get { return (new soldier.Globals.StrVariables((soldier.Globals.eventBanks)Params["BankS"], Params["ValueS"])); }
+            get { return (new StrVariables((eventBanks)Params["BankS"], Params["ValueS"])); }
             set
             {
                 Params["BankS"] = (byte)value.bank;
@@ -29,9 +29,9 @@ namespace soldier.Events
             }
         }
 
-        public soldier.Globals.StrVariables Direction
+        public StrVariables Direction
         {
-            get { return (new soldier.Globals.StrVariables((soldier.Globals.eventBanks)Params["BankD"], Params["ValueD"])); }
+            get { return (new StrVariables((eventBanks)Params["BankD"], Params["ValueD"])); }
             set
             {
                 Params["BankD"] = (byte)value.bank;
@@ -51,8 +51,8 @@ namespace soldier.Events
 
             // The sound takes 16 bits at offset 2 and the direction takes 8 bits at offset 4,
             // which fills the 5-byte size.
-            this.Params.Add("ValueS", this.DecodeOper(this.Data, 2, (soldier.Globals.zlen)soldier.Globals.zlen.Z_WORD));
-            this.Params.Add("ValueD", this.DecodeOper(this.Data, 4, (soldier.Globals.zlen)soldier.Globals.zlen.Z_BYTE));
+            this.Params.Add("ValueS", this.DecodeOper(this.Data, 2, (zlen)zlen.Z_WORD));
+            this.Params.Add("ValueD", this.DecodeOper(this.Data, 4, (zlen)zlen.Z_BYTE));
         }
 
         internal override void EncodeData()
@@ -65,8 +65,8 @@ namespace soldier.Events
             // Each bank has to fit in 4 bits. A direction bank of 16 or more would carry into the
             // sound bank's nibble.
             NewFlow.Add((byte)(((byte)this.SoundID.bank << 4) + (byte)this.Direction.bank));
-            NewFlow.AddRange(this.EncodeOper(this.SoundID.address, soldier.Globals.zlen.Z_WORD));
-            NewFlow.AddRange(this.EncodeOper(this.Direction.address, soldier.Globals.zlen.Z_BYTE));
+            NewFlow.AddRange(this.EncodeOper(this.SoundID.address, zlen.Z_WORD));
+            NewFlow.AddRange(this.EncodeOper(this.Direction.address, zlen.Z_BYTE));
 
             this.Data = NewFlow.ToArray();
         }

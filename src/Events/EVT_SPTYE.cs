@@ -19,9 +19,9 @@ namespace soldier.Events
             // A constant bank means the value is a character ID, shown by its enum name. Any other
             // bank means the value is a variable address, shown through DecodeVariable. An ID with
             // no enum member prints as its number.
-            string sFirst = pEvent.FirstCharacter.bank == eventBanks.CONSTANT ? ((eventPartyCharactersID)pEvent.FirstCharacter.address).ToString() : pEvent.DecodeVariable(pEvent.FirstCharacter);
-            string sSecond = pEvent.SecondCharacter.bank == eventBanks.CONSTANT ? ((eventPartyCharactersID)pEvent.SecondCharacter.address).ToString() : pEvent.DecodeVariable(pEvent.SecondCharacter);
-            string sThird = pEvent.ThirdCharacter.bank == eventBanks.CONSTANT ? ((eventPartyCharactersID)pEvent.ThirdCharacter.address).ToString() : pEvent.DecodeVariable(pEvent.ThirdCharacter);
+            string sFirst = pEvent.FirstCharacter.bank == eventBanks.NONE ? ((eventPartyCharactersID)pEvent.FirstCharacter.address).ToString() : pEvent.DecodeVariable(pEvent.FirstCharacter);
+            string sSecond = pEvent.SecondCharacter.bank == eventBanks.NONE ? ((eventPartyCharactersID)pEvent.SecondCharacter.address).ToString() : pEvent.DecodeVariable(pEvent.SecondCharacter);
+            string sThird = pEvent.ThirdCharacter.bank == eventBanks.NONE ? ((eventPartyCharactersID)pEvent.ThirdCharacter.address).ToString() : pEvent.DecodeVariable(pEvent.ThirdCharacter);
 
             return string.Format("Set party with {0}, {1}, {2}", sFirst, sSecond, sThird);
         };

@@ -22,14 +22,14 @@ namespace soldier.Events
             _properties.Add("ValueA");
         }
 
-        public Events.StrVariables ItemType
+        public StrVariables ItemType
         {
-            get { return new Events.StrVariables((Events.eventBanks)Params["BankT"], (long)Params["ValueT"]); }
+            get { return new StrVariables((eventBanks)Params["BankT"], (long)Params["ValueT"]); }
             set { Params["BankT"] = (ushort)value.bank; Params["ValueT"] = (ushort)(value.address); }
         }
-        public Events.StrVariables Amount
+        public StrVariables Amount
         {
-            get { return new Events.StrVariables((Events.eventBanks)Params["BankA"], (long)Params["ValueA"]); }
+            get { return new StrVariables((eventBanks)Params["BankA"], (long)Params["ValueA"]); }
             set { Params["BankA"] = (ushort)value.bank; Params["ValueA"] = (ushort)(value.address); }
         }
 

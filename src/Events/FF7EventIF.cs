@@ -112,8 +112,8 @@ namespace soldier.Events
             this.Params.Add( "SecondBank", this.Data[ 1 ] & 15 );
             switch ( pSize ) {
                 case zlen.Z_BYTE:
-                    this.Params.Add( "FirstValue", FF7EventObject.DecodeOper( this.Data, 2, zlen.Z_BYTE, false ) );
-                    this.Params.Add( "SecondValue", FF7EventObject.DecodeOper( this.Data, 3, zlen.Z_BYTE, pSign ) );
+                    this.Params.Add( "FirstValue", DecodeOper( this.Data, 2, zlen.Z_BYTE, false ) );
+                    this.Params.Add( "SecondValue", DecodeOper( this.Data, 3, zlen.Z_BYTE, pSign ) );
                     this.Params.Add( "Condition", this.Data[ 4 ] );
                     jump = (ushort)( this.Data[ 5 ] );
                     if ( pLong )
@@ -124,8 +124,8 @@ namespace soldier.Events
                     jump += 5;
                     break;
                 case zlen.Z_WORD:
-                    this.Params.Add( "FirstValue", FF7EventObject.DecodeOper( this.Data, 2, zlen.Z_WORD, false ) );
-                    this.Params.Add( "SecondValue", FF7EventObject.DecodeOper( this.Data, 4, zlen.Z_WORD, pSign ) );
+                    this.Params.Add( "FirstValue", DecodeOper( this.Data, 2, zlen.Z_WORD, false ) );
+                    this.Params.Add( "SecondValue", DecodeOper( this.Data, 4, zlen.Z_WORD, pSign ) );
                     this.Params.Add( "Condition", this.Data[ 6 ] );
                     jump = (ushort)( this.Data[ 7 ] );
                     if ( pLong )
@@ -153,9 +153,9 @@ namespace soldier.Events
             // Only the high nibble is written here; the second bank is added into the same byte
             // after the first operand.
             arr.Add( (byte)( (ushort)this.FirstValue.bank << 4 ) );
-            arr.AddRange( FF7EventObject.EncodeOper( this.FirstValue.address, pSize, false ) );
+            arr.AddRange( EncodeOper( this.FirstValue.address, pSize, false ) );
             arr[ 1 ] += (byte)(ushort)this.SecondValue.bank;                  
-            arr.AddRange( FF7EventObject.EncodeOper( this.SecondValue.address, pSize, pSign ) );            
+            arr.AddRange( EncodeOper( this.SecondValue.address, pSize, pSign ) );            
             arr.Add( (byte)this.Condition );
             // The jump must be recomputed from the current addresses at encode time, never copied
             // from the decoded value.

@@ -1,0 +1,10 @@
+namespace SearchableControls
+{
+    /// <summary>
+    /// A control that the find dialog can search.
+    /// </summary>
+    public interface ISearchable
+    {
+        FindDialog FindDialog { get; }
+    }
+}
