@@ -2897,10 +2897,6 @@ namespace soldier
                     return new EVT_GOLDd();
                 case (eventOpCodes.EVT_CHGLD):
                     return new EVT_CHGLD();
-                case (eventOpCodes.EVT_HMPMAX1):
-                    return new EVT_MHMMX();
-                case (eventOpCodes.EVT_HMPMAX2):
-                    return new EVT_MHMMX();
                 case (eventOpCodes.EVT_MHMMX):
                     return new EVT_MHMMX();
                 case (eventOpCodes.EVT_HMPMAX3):

@@ -217,9 +217,9 @@ namespace soldier.Events
         }
 
         /// <summary>
-        /// Turns a forward jump with no open enclosing flow (FlowMasterId 0) that lands after
-        /// itself into a loop parent: the jump is moved to sit just before its target, and Jump
-        /// then points at the event after the jump's old slot.
+        /// Turns a backward jump with no open enclosing flow (FlowMasterId 0) into a loop parent:
+        /// the jump is moved to sit just before its target, and Jump then points at the event
+        /// after the jump's old slot.
         /// </summary>
         internal override void DecodeFlow()
         {
@@ -227,6 +227,7 @@ namespace soldier.Events
             if ((EventType == eventFlowTypes.JMP)
                 && (FlowMasterId == 0)
                 && (Jump != this)
+                && ((OpCode == eventOpCodes.EVT_JMPB) || (OpCode == eventOpCodes.EVT_JMPBL))
                 )
             {
                 int current = CurrentScript.IndexOf(this);
@@ -234,9 +235,8 @@ namespace soldier.Events
                 EventType = eventFlowTypes.INFINITE_LOOP;
                 // Change positions so that the jump target comes before it (fixes address reassignment)
                 CurrentScript.Remove(this, true, true);
-                // jump was taken before the removal; the target lies after this event, so removing
-                // this event shifts the target down one and inserting at the old index puts the
-                // jump directly before the target.
+                // jump was taken before the removal; the target lies before this event, so
+                // inserting at its index puts the jump directly before the target.
                 CurrentScript.Insert(jump, this, true);
 
                 // current is the index before removal, so equality with Count - 1 means the jump

@@ -89,7 +89,7 @@ namespace soldier.Events
             temp.Add((byte)this.OpCode);
             // For example, X bank 1 and Y bank 2 give 0x12. Both banks must fit in 4 bits.
             temp.Add((byte)(((byte)this.X.bank << 4) + (byte)this.Y.bank));
-            temp.Add((byte)this.Speed.bank);
+            temp.Add((byte)((byte)this.Speed.bank << 4));
             temp.AddRange(this.EncodeOper(this.X.address, zlen.Z_WORD, true));
             temp.AddRange(this.EncodeOper(this.Y.address, zlen.Z_WORD, true));
             temp.AddRange(this.EncodeOper(this.Speed.address, zlen.Z_WORD, true));

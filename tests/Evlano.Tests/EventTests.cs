@@ -1,0 +1,95 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using soldier;
+using Xunit;
+
+namespace Evlano.Tests
+{
+    public class EventTests
+    {
+        // Operand bytes for the events without jumps: each is a known bank, as a byte or as two nibbles.
+        static readonly byte[] Pattern = { 0x05, 0x03, 0x0D, 0x01, 0x0F, 0x06, 0x02, 0x0E, 0x04, 0x07, 0x0B };
+
+        // Events with a jump (each over the NOP after it, JMPB/JMPBL back onto the NOP before
+        // them), events with a lone bank in a high nibble or padding, SPECIAL and KAWAI sub-codes,
+        // and opcodes without a class of their own.
+        static readonly string[] Listed =
+        {
+            "14 10 05 07 00 02", "5F", "15 21 05 06 01 03 00", "5F", "16 30 04 00 FE FF 03 02", "5F",
+            "17 43 04 00 05 00 04 03 00", "5F", "18 50 04 00 08 00 02 02", "5F", "19 60 01 00 07 00 09 03 00", "5F",
+            "30 20 08 02", "5F", "31 00 40 02", "5F", "32 00 10 02", "5F", "CB 01 02", "5F", "CC 02 02", "5F",
+            "10 02", "5F", "11 03 00", "5F", "12 01", "5F", "13 01 00",
+            "0A 05 30 0D 01 0F", "0B 03 D0 01 0F 06", "39 01 0F 00 00 00", "3A 00 06 02 0E 04", "66 0F 60 02 0E 04 07 0B 05", "9C 01 F0 06 02 0E",
+            "0F F5 12", "0F F8 00 34", "0F F9", "0F FA", "0F FB 12", "0F FC 12", "0F FF",
+            "28 04 01 12", "3C", "3D", "28 05 06 12 34", "0F F6 12 34 56", "5E 12 34 56 71 23 45 67", "D0 12 34 56 71 23 45 67 1B 12 34 56 71", "00",
+        };
+
+        static byte[] Hex(string pHex)
+        {
+            return pHex.Split(' ').Select(s => Convert.ToByte(s, 16)).ToArray();
+        }
+
+        static byte[] EveryEvent(FF7FieldManager pManager)
+        {
+            List<byte> script = new List<byte>();
+            HashSet<byte> listed = new HashSet<byte>(Listed.Select(h => Hex(h)[0]));
+            for (int op = 0; op < 256; op++)
+            {
+                FF7EventObject evt = pManager.CreateEvent((eventOpCodes)op);
+                if (evt.GetType() == typeof(FF7EventObject) || listed.Contains((byte)op))
+                    continue;
+                script.Add((byte)op);
+                for (int i = 1; i < evt.Size; i++)
+                    script.Add(Pattern[(op + i) % Pattern.Length]);
+            }
+            foreach (string evt in Listed)
+                script.AddRange(Hex(evt));
+            return script.ToArray();
+        }
+
+        /// <summary>Loads pField as FrmMain does, saves it with its messages, returns the saved bytes decompressed.</summary>
+        static byte[] LoadSave(FF7FieldManager pManager, MadeField pField, bool pDecodeFlow, bool pResize, Action pCheck = null)
+        {
+            string dir = MadeField.NewFolder();
+            try
+            {
+                string file = pField.Write(Path.Combine(dir, "TEST.DAT"));
+                pManager.LoadScriptFromFile(file, pDecodeFlow);
+                List<string> messages = pManager.GetMessages(false);
+                List<string> failed = new List<string>();
+                foreach (FF7EventObject evt in pManager.Entities.SelectMany(e => e.Scripts).SelectMany(s => s))
+                {
+                    try { evt.ToString(); }
+                    catch (Exception ex) { failed.Add(evt.OpCode + ": " + ex.Message); }
+                }
+                Assert.Empty(failed);
+                pCheck?.Invoke();
+                pManager.SetMessages(messages, pResize, pResize);
+                string saved = Path.Combine(dir, "SAVED.DAT");
+                pManager.SaveScriptInFile(saved);
+                return FF7FieldManager.Decompress(File.ReadAllBytes(saved)).ToArray();
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void EveryEventIsSavedAsItWasRead(bool pDecodeFlow)
+        {
+            FF7FieldManager manager = new FF7FieldManager(@"data\AsciiTable.xml");
+            byte[] script = EveryEvent(manager);
+            MadeField field = new MadeField().AddEntity("all", script);
+            for (int i = 0; i < 0x20; i++)
+                field.Messages.Add(manager.Resources.EncodeString("Hi.{END}"));
+            byte[] before = field.Decompressed();
+            byte[] after = LoadSave(manager, field, pDecodeFlow, false);
+            Assert.Equal(before, after);
+        }
+    }
+}
