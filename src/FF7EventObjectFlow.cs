@@ -201,9 +201,8 @@ namespace soldier
             }
 
             // A short form holds the distance in one byte, so above 0xFF the event is replaced in
-            // the script by its long form. End-of-script jumps, with Jump null, are never promoted
-            // here.
-            if (this.Jump != null && !pLong && result > 0xFF)
+            // the script by its long form, end-of-script jumps included.
+            if ((this.Jump != null || _jmpEndScript) && !pLong && result > 0xFF)
             {
                 if (result > 0xFFFF)
                     throw (new FF7Exception(String.Format("The jump is far too high for the event {0:X}", (Byte)this.OpCode)));
@@ -241,7 +240,9 @@ namespace soldier
                 // including Jump.
                 learn.Params = this.Params;
                 ((FF7EventObjectFlow)learn).Jump = this.Jump;
-                this.Jump.Flags.Remove(learn.Id);
+                ((FF7EventObjectFlow)learn).JumpToEnd = _jmpEndScript;
+                if (this.Jump != null)
+                    this.Jump.Flags.Remove(learn.Id);
 
                 int i = this.CurrentScript.IndexOf(this);
                 this.CurrentScript[i] = learn;

@@ -277,7 +277,7 @@ namespace soldier.Events
                         move = CurrentScript.IndexOf(Jump);
                     CurrentScript.Remove(this, true, true);
                     if (JumpToEnd)
-                        CurrentScript.Add(this, true);
+                        CurrentScript.Add(this, false);
                     else
                         CurrentScript.Insert(--move, this, true);
                     // After the move, the event that followed this loop head now sits at its old

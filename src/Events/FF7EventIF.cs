@@ -337,7 +337,7 @@ namespace soldier.Events
                     jmpf.Jump = this.Jump;
                     // When the branch before this one ended in an else, the new forward jump takes
                     // over that else's target.
-                    if ( scrJumpP.EventType == eventFlowTypes.ELSE ) {
+                    if ( ( scrJumpP != null ) && ( scrJumpP.EventType == eventFlowTypes.ELSE ) ) {
                         jmpf.Jump = ( (FF7EventObjectFlow)scrJumpP ).Jump;
                         jmpf.JumpToEnd = ( (FF7EventObjectFlow)scrJumpP ).JumpToEnd;
                     }

@@ -91,5 +91,52 @@ namespace Evlano.Tests
             byte[] after = LoadSave(manager, field, pDecodeFlow, false);
             Assert.Equal(before, after);
         }
+
+        /// <summary>Each jump as "its index -> its target's index (or end)", WSIZW left out.</summary>
+        static List<string> Jumps(FF7EventList pScript)
+        {
+            List<FF7EventObject> kept = pScript.Where(e => e.OpCode != eventOpCodes.EVT_WSIZW).ToList();
+            return kept.OfType<FF7EventObjectFlow>().Select(j =>
+            {
+                int t = pScript.IndexOf(j.Jump);
+                while (t >= 0 && pScript[t].OpCode == eventOpCodes.EVT_WSIZW) t++;
+                return kept.IndexOf(j) + "->" + (j.JumpToEnd ? "end" : kept.IndexOf(pScript[t]).ToString());
+            }).ToList();
+        }
+
+        [Fact]
+        public void FlowSurvivesWindowResizing()
+        {
+            FF7FieldManager manager = new FF7FieldManager(@"data\AsciiTable.xml");
+            List<byte> script = new List<byte>();
+            script.AddRange(Hex("14 10 06 00 00 FB 50 00 0A 00 14 00 C8 00 39 00 40 00 00"));  // if (to the end), window, message
+            script.AddRange(Hex("14 10 07 03 03 04 5F 12 07"));                                  // while
+            script.AddRange(Hex("14 10 05 03 00 04 5F 10 07 14 10 05 04 00 01"));                // if, empty else-if
+            script.AddRange(Hex("14 10 05 01 00 06 40 00 01 10 CB 14 10 05 02 00 06 40 00 02 10 C0")); // if, else-if, else (to the end)
+            script.AddRange(Enumerable.Repeat((byte)0x5F, 185));                                   // else body
+            script.AddRange(Hex("5F 24 01 00 12 04"));                                            // endless loop
+            MadeField field = new MadeField().AddEntity("flow", script.ToArray());
+            foreach (string msg in new[] { "Hi.", "A much longer line of text\nand a second one", "Three\nlines\nhere" })
+                field.Messages.Add(manager.Resources.EncodeString(msg + "{END}"));
+            string dir = MadeField.NewFolder();
+            try
+            {
+                manager.LoadScriptFromFile(field.Write(Path.Combine(dir, "TEST.DAT")), false);
+                List<string> before = Jumps(manager.Entities[0].Scripts[0]);
+                byte[] saved = LoadSave(manager, field, true, true, () => Assert.Equal(
+                    new[] { eventFlowTypes.IF, eventFlowTypes.WHILE, eventFlowTypes.IF, eventFlowTypes.ELSE_IF, eventFlowTypes.IF, eventFlowTypes.ELSE_IF, eventFlowTypes.ELSE, eventFlowTypes.INFINITE_LOOP },
+                    manager.Entities[0].Scripts[0].Select(e => e.EventType).Where(t => t != eventFlowTypes.BASE && t != eventFlowTypes.JMP).ToArray()));
+                File.WriteAllBytes(Path.Combine(dir, "SAVED.DAT"), MadeField.Compress(saved));
+                manager.LoadScriptFromFile(Path.Combine(dir, "SAVED.DAT"), false);
+                FF7EventList after = manager.Entities[0].Scripts[0];
+                Assert.Equal(eventOpCodes.EVT_IFUBL, after[0].OpCode);
+                Assert.Equal(2, after.Count(e => e.OpCode == eventOpCodes.EVT_WSIZW));
+                Assert.Equal(before, Jumps(after));
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
     }
 }
