@@ -2572,7 +2572,7 @@ namespace soldier
                 // truncated script.
                 if (curOffset + evt.Size > pData.Length)
                 {
-                    curOffset = (UInt16)pData.Length;
+                    break;
                 }
                 else
                 {
@@ -3045,6 +3045,9 @@ namespace soldier
         public FF7EventObject CopyEvent(FF7EventObject pEvent)
         {
             FF7EventObject evt = CreateEvent(pEvent.OpCode);
+            // An event without its own class gets its opcode and size from the source.
+            evt.OpCode = pEvent.OpCode;
+            evt.Size = pEvent.Size;
             // The parameters and data are assigned by reference, so edits to the copy also change
             // the source event.
             evt.Params = pEvent.Params;

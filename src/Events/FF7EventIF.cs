@@ -365,16 +365,18 @@ namespace soldier.Events
         /// </summary>
         internal override void OnRemove()
         {
-            FF7EventObject scrCur, scrNext, scrJumpP;
+            FF7EventObject scrCur, scrNext;
             FF7EventObject scrJump;
 
             scrCur = ( this.CurrentScript.IndexOf( this ) > 0 ) ? this.CurrentScript[ this.CurrentScript.IndexOf( this ) - 1 ] : null;
             scrNext = this.CurrentScript[ this.CurrentScript.IndexOf( this ) + 1 ];
-            scrJumpP = this.CurrentScript[ this.CurrentScript.IndexOf( this.Jump ) - 1 ];
             scrJump = this.Jump;
 
             switch ( this.EventType ) {
                 case eventFlowTypes.IF:
+                    // An IF to the end of the script has no target block to unwind.
+                    if ( this.Jump == null )
+                        break;
                     // With the parent IF gone, a following else-if stands alone as an IF, and an
                     // else goes back to a plain jump.
                     if ( this.Jump.EventType == eventFlowTypes.ELSE_IF )

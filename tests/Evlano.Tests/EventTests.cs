@@ -138,5 +138,31 @@ namespace Evlano.Tests
                 Directory.Delete(dir, true);
             }
         }
+
+        [Fact]
+        public void EditingAndTruncatedScripts()
+        {
+            FF7FieldManager manager = new FF7FieldManager(@"data\AsciiTable.xml");
+            string dir = MadeField.NewFolder();
+            try
+            {
+                // IFUB to the end of the script over a SHAKE (no class of its own) and a RET.
+                manager.LoadScriptFromFile(new MadeField().AddEntity("a", Hex("14 10 05 01 00 0A 5E 12 34 56 71 23 45 67 00")).Write(Path.Combine(dir, "A.DAT")), true);
+                FF7EventList script = manager.Entities[0].Scripts[0];
+                FF7EventObject copy = manager.CopyEvent(script[1]);
+                Assert.Equal(eventOpCodes.EVT_SHAKE, copy.OpCode);
+                Assert.Equal(8, copy.Size);
+                script.Remove(script[0], true, true);
+                Assert.Equal(2, script.Count);
+
+                // A WAIT cut after its first operand byte.
+                string cut = new MadeField().AddEntity("b", Hex("5F 24 01")).Write(Path.Combine(dir, "B.DAT"));
+                Assert.Throws<FF7Exception>(() => manager.LoadScriptFromFile(cut, false));
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
     }
 }
