@@ -2572,7 +2572,7 @@ namespace soldier
                 // truncated script.
                 if (curOffset + evt.Size > pData.Length)
                 {
-                    curOffset = (UInt16)pData.Length;
+                    break;
                 }
                 else
                 {
@@ -2897,10 +2897,6 @@ namespace soldier
                     return new EVT_GOLDd();
                 case (eventOpCodes.EVT_CHGLD):
                     return new EVT_CHGLD();
-                case (eventOpCodes.EVT_HMPMAX1):
-                    return new EVT_MHMMX();
-                case (eventOpCodes.EVT_HMPMAX2):
-                    return new EVT_MHMMX();
                 case (eventOpCodes.EVT_MHMMX):
                     return new EVT_MHMMX();
                 case (eventOpCodes.EVT_HMPMAX3):
@@ -3049,6 +3045,9 @@ namespace soldier
         public FF7EventObject CopyEvent(FF7EventObject pEvent)
         {
             FF7EventObject evt = CreateEvent(pEvent.OpCode);
+            // An event without its own class gets its opcode and size from the source.
+            evt.OpCode = pEvent.OpCode;
+            evt.Size = pEvent.Size;
             // The parameters and data are assigned by reference, so edits to the copy also change
             // the source event.
             evt.Params = pEvent.Params;
