@@ -154,6 +154,8 @@ namespace soldier
                         _entities[entity].ModelInfos = infos;
                     }
                 }
+
+                LoadTileMap(dec);
             }
             catch (FF7Exception)
             {
