@@ -323,10 +323,10 @@ namespace soldier
             // resize the file
             l_fileIsoStream = new FileStream(m_fileIso, FileMode.Open);
             // The image is cut to the sector count implied by the end marker.
-            l_fileIsoStream.SetLength((m_fragmentation.Keys[m_fragmentation.Count - 1] - 1) * m_myParams.S_SIZE);
+            l_fileIsoStream.SetLength(m_fragmentation.Keys[m_fragmentation.Count - 1] * m_myParams.S_SIZE);
 
             // update the iso header with the new size
-            Byte[] l_toInsert = BitConverter.GetBytes(m_fragmentation.Keys[m_fragmentation.Count - 1] - 1);
+            Byte[] l_toInsert = BitConverter.GetBytes(m_fragmentation.Keys[m_fragmentation.Count - 1]);
             l_fileIsoStream.Seek(0x09368, SeekOrigin.Begin);
             l_fileIsoStream.Write(l_toInsert, 0, 4);
 
@@ -569,8 +569,7 @@ namespace soldier
                 // update new EOF
                 FileStream l_fileIso = new FileStream(m_fileIso, FileMode.Open);
 
-                // Here the image length is l_eof sectors, while at initialisation it is one sector
-                // less than the marker.
+                // The image length is l_eof sectors, as at initialisation.
                 l_fileIso.SetLength((long)(l_eof * m_myParams.S_SIZE));
 
                 // update Iso header
@@ -989,7 +988,7 @@ namespace soldier
             l_fieldBin.Write(l_fieldStream.ToArray(), 0, (int)l_newTailleField);
 
             // update FIELD.BIN FAT
-            WriteFileInformations(m_myParams.START_FAT, m_myParams.END_FAT, "FIELD.BIN", l_secteur, (uint)l_fieldStream.ToArray().Length);
+            WriteFileInformations(m_myParams.START_FAT, m_myParams.END_FAT, "FIELD.BIN", l_secteur, (uint)l_fieldBin.Length);
 
             // update field FAT(2) : ATTENTION !!!!
             FileStream l_fileStream = new FileStream(m_fileIso, FileMode.Open);
