@@ -6,8 +6,16 @@ using Xunit;
 
 namespace Evlano.Tests
 {
+    // FrmMain sends FF7UpdateManager's log to its own list: StartTests' form is disposed after
+    // its test, so these tests run apart from it and send the log nowhere.
+    [Collection("FrmMain log")]
     public class IsoTests
     {
+        public IsoTests()
+        {
+            FF7UpdateManager.WriteLogPrototype = delegate { };
+        }
+
         [Fact]
         public void FieldSavedInImageLoadsBackWithTheEditedMessage()
         {

@@ -5,8 +5,16 @@ using Xunit;
 
 namespace Evlano.Tests
 {
+    // FrmMain sends FF7UpdateManager's log to its own list: StartTests' form is disposed after
+    // its test, so these tests run apart from it and send the log nowhere.
+    [Collection("FrmMain log")]
     public class ModelTests
     {
+        public ModelTests()
+        {
+            FF7UpdateManager.WriteLogPrototype = delegate { };
+        }
+
         /// <summary>
         /// A field's .BSX with two models, laid out as SaveInformationsBSX writes it: model 1 with
         /// one bone, one part (a coloured textured quad and a coloured triangle) and one

@@ -5,6 +5,7 @@ using Xunit;
 
 namespace Evlano.Tests
 {
+    [Collection("FrmMain log")]
     public class StartTests
     {
         private static ToolStripMenuItem FindItem(ToolStripItemCollection pItems, string pName)
