@@ -64,7 +64,7 @@ namespace soldier
         /// </summary>
         private string CompressMessage(string pMessage, List<byte> pLstCompressed)
         {
-            List<byte> bMessage = new List<byte>(Encoding.Default.GetBytes(pMessage));
+            List<byte> bMessage = new List<byte>(Array.ConvertAll(pMessage.ToCharArray(), c => (byte)c));
             List<byte> bCompressed = new List<byte>();
 
             // Matches are looked for in a window of at most 10 message bytes.
@@ -96,7 +96,7 @@ namespace soldier
                 {
                     bCompressed.AddRange(bMessage);
                     pLstCompressed.AddRange(bMessage);
-                    return Encoding.Default.GetString(bCompressed.ToArray());
+                    return new string(Array.ConvertAll(bCompressed.ToArray(), b => (char)b));
                 }
             }
 
@@ -113,7 +113,7 @@ namespace soldier
                 if ((iEndCode >= 0) && (iEndCode < 3))
                 {
                     bCompressed.AddRange(lstMessage.GetRange(0, iEndCode + 1));
-                    pLstCompressed.AddRange(bCompressed);
+                    pLstCompressed.AddRange(lstMessage.GetRange(0, iEndCode + 1));
                     nCompressedIndex += iEndCode + 1;
                     break;
                 }
@@ -196,7 +196,7 @@ namespace soldier
             //copy the remaining part of the message as uncompressed
             bCompressed.AddRange(bMessage.GetRange(nCompressedIndex, bMessage.Count - nCompressedIndex));
             pLstCompressed.AddRange(bMessage.GetRange(nCompressedIndex, bMessage.Count - nCompressedIndex));
-            return Encoding.Default.GetString(bCompressed.ToArray());
+            return new string(Array.ConvertAll(bCompressed.ToArray(), b => (char)b));
         }
         
         /// <summary>
@@ -310,10 +310,11 @@ namespace soldier
 
             FF7UpdateManager iso = new FF7UpdateManager(pIsoFile);
             uint fat, size;
-            // Looks up KERNEL.BIN in the disc image between these two fixed byte positions.
+            // Looks up KERNEL.BIN in the disc image between these two fixed byte positions, the
+            // range the saves search too.
             iso.ReadFileInformations(
                         1441792L, 
-                        1529104L,
+                        1442080L,
                         "KERNEL.BIN",
                         out fat, out size);
             byte[] buffer = iso.ExtractFile(fat, size);
@@ -422,11 +423,10 @@ namespace soldier
                         && ((smessage[smessage.Length - 1] >= 234) && (smessage[smessage.Length - 1] <= 240)))
                     {
                         // Battle-text spell codes 234-240 are followed by end-marker bytes that
-                        // are operands, not terminators; they are zeroed so the loop does not stop
+                        // are operands, not terminators; they are skipped so the loop does not stop
                         // on them.
                         while (_sections[(int)pNum][str + l] == _myParams.END_TEXT)
                         {
-                            _sections[(int)pNum][str + l] = 0;
                             l++;
                         }
                     }
@@ -468,7 +468,7 @@ namespace soldier
                 if (pNum == kernelSections.BattleText)
                 {
                     List<byte> lstEncodedMessage
-                        = new List<byte>(Encoding.Default.GetBytes(encodedMessage));
+                        = new List<byte>(Array.ConvertAll(encodedMessage.ToCharArray(), c => (byte)c));
                     int iEncodedMessage = 0;
                     // After each spell code 234-240 two 0xFF bytes are inserted as its operand.
                     iEncodedMessage = lstEncodedMessage.FindIndex (iEncodedMessage, delegate(byte code) { return (code >= 234 && code <= 240); });
@@ -479,7 +479,7 @@ namespace soldier
                         lstEncodedMessage.Insert(iEncodedMessage, (byte)0xFF);
                         iEncodedMessage = lstEncodedMessage.FindIndex(iEncodedMessage, delegate(byte code) { return (code >= 234 && code <= 240); });
                     }
-                    encodedMessage = Encoding.Default.GetString(lstEncodedMessage.ToArray());
+                    encodedMessage = new string(Array.ConvertAll(lstEncodedMessage.ToArray(), b => (char)b));
                 }
 
                 string compressedMessage 
@@ -489,7 +489,7 @@ namespace soldier
                 // its offset points one byte back, at the previous message's end marker.
                 if (compressedMessage.Length > 1)
                 {
-                    ms.Write(Encoding.Default.GetBytes(compressedMessage), 0, compressedMessage.Length);
+                    ms.Write(Array.ConvertAll(compressedMessage.ToCharArray(), c => (byte)c), 0, compressedMessage.Length);
                 }
                 else
                 {

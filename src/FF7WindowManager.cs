@@ -191,7 +191,7 @@ namespace soldier
             //cherche l'adresse du fichier
             uint address;
             uint size;
-            updater.ReadFileInformations(1441792, 1529104, "WINDOW.BIN", out address, out size);
+            updater.ReadFileInformations(1441792, 1442080, "WINDOW.BIN", out address, out size);
 
             //extrait le fichier window
             byte[] buff = updater.ExtractFile(address, size);
