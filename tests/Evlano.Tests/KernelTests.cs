@@ -81,5 +81,54 @@ namespace Evlano.Tests
                 Directory.Delete(dir, true);
             }
         }
+        [Fact]
+        public void BattleTextSetInAMadeImageReadsBackAsSet()
+        {
+            string dir = MadeField.NewFolder();
+            try
+            {
+                FF7KernelManager kernel = new FF7KernelManager(@"data\AsciiTable.xml");
+                string image = Path.Combine(dir, "disc.bin");
+                MadeDisc.Write(image, new[] { "KERNEL.BIN" }, new[] { MadeKernel(kernel.ResourceManager) });
+                kernel.LoadKernelFromIso(image);
+                Assert.Equal(Battle, kernel.GetSection(kernelSections.BattleText));
+                List<string> battle = new List<string> { "Casting {CLOUD}!{END}", "Casting {TIFA} twice{END}", "Casting all{END}" };
+                kernel.SetSection(battle, kernelSections.BattleText);
+                kernel.SaveFileInIso();
+
+                FF7KernelManager again = new FF7KernelManager(@"data\AsciiTable.xml");
+                again.LoadKernelFromIso(image);
+                Assert.Equal(battle, again.GetSection(kernelSections.BattleText));
+                Assert.Equal(Descr, again.GetSection(kernelSections.CommandDescr));
+                uint[] record = MadeDisc.Record(image, "KERNEL.BIN");
+                Assert.Equal(record, MadeDisc.YamadaEntry(image, 0));
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public void TextSectionsLargerThanMaxSizeAreRefused()
+        {
+            string dir = MadeField.NewFolder();
+            try
+            {
+                FF7KernelManager kernel = new FF7KernelManager(@"data\AsciiTable.xml");
+                string file = Path.Combine(dir, "KERNEL.BIN");
+                File.WriteAllBytes(file, MadeKernel(kernel.ResourceManager));
+                kernel.LoadKernel(file);
+                List<string> names = new List<string>();
+                for (int i = 0; i < kernel.MaxSize / 100 + 1; i++) names.Add(new string('x', 99) + "{END}");
+                kernel.SetSection(names, kernelSections.CommandName);
+                Assert.Throws<FF7Exception>(() => kernel.SaveFileAs(Path.Combine(dir, "NEW.BIN")));
+                Assert.False(File.Exists(Path.Combine(dir, "NEW.BIN")));
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
     }
 }
