@@ -264,7 +264,7 @@ namespace soldier
         /// Section 1 is read as an 8-byte header, then the CLUT, a 12-byte picture header and the
         /// pixel data. The CLUT length is the int at section offset 8, which is the CLUT's own
         /// first 4 bytes, so the count includes that field. Pixel data is the first int of the
-        /// picture header minus 8; 264 gives 256 bytes.
+        /// picture header minus the header's 12 bytes; 268 gives 256 bytes.
         /// </summary>
         public StrFont GetFont()
         {
@@ -285,8 +285,8 @@ namespace soldier
             tempStream.Read(font.clut, 0, font.clut.Length );
             font.picHeader = new byte[12];
             tempStream.Read(font.picHeader, 0, 12);
-            font.picData = new byte[BitConverter.ToInt32(font.picHeader, 0) - 8];
-            tempStream.Read(font.picData, 0, (BitConverter.ToInt32(font.picHeader, 0) - 8));
+            font.picData = new byte[BitConverter.ToInt32(font.picHeader, 0) - 12];
+            tempStream.Read(font.picData, 0, (BitConverter.ToInt32(font.picHeader, 0) - 12));
 
                  
             tempStream.Close();
