@@ -422,10 +422,10 @@ namespace soldier
                     if ((pNum == kernelSections.BattleText)
                         && ((smessage[smessage.Length - 1] >= 234) && (smessage[smessage.Length - 1] <= 240)))
                     {
-                        // Battle-text spell codes 234-240 are followed by end-marker bytes that
-                        // are operands, not terminators; they are skipped so the loop does not stop
-                        // on them.
-                        while (_sections[(int)pNum][str + l] == _myParams.END_TEXT)
+                        // Battle-text spell codes 234-240 are followed by two end-marker bytes
+                        // that are operands, not terminators; they are skipped so the loop does
+                        // not stop on them.
+                        for (int n = 0; n < 2 && _sections[(int)pNum][str + l] == _myParams.END_TEXT; n++)
                         {
                             l++;
                         }

@@ -92,7 +92,7 @@ namespace Evlano.Tests
                 MadeDisc.Write(image, new[] { "KERNEL.BIN" }, new[] { MadeKernel(kernel.ResourceManager) });
                 kernel.LoadKernelFromIso(image);
                 Assert.Equal(Battle, kernel.GetSection(kernelSections.BattleText));
-                List<string> battle = new List<string> { "Casting {CLOUD}!{END}", "Casting {TIFA} twice{END}", "Casting all{END}" };
+                List<string> battle = new List<string> { "Casting {CLOUD}!{END}", "Casting {TIFA} twice{END}", "Casting all{END}", "Learned {TIFA}{END}", "Done{END}" };
                 kernel.SetSection(battle, kernelSections.BattleText);
                 kernel.SaveFileInIso();
 
