@@ -395,9 +395,9 @@ namespace Evlano
             config.AppSettings.Settings.Add("HorizontalResize", this._horizRedim.ToString());
             config.AppSettings.Settings.Add("VerticalResize", this._vertRedim.ToString());
             config.AppSettings.Settings.Add("OnlyUsedMessages", this._usedMessagesOnly.ToString());
-            // Written in the "Family; size; style=X" form. The constructor parses it back with the
-            // Font TypeConverter.
-            config.AppSettings.Settings.Add("Font", String.Format("{0}; {1}; style={2}", this._font.FontFamily.Name, this._font.Size, this._font.Style));
+            // Written in the Font TypeConverter's invariant form ("Family, 10pt, style=Bold"),
+            // which the constructor parses back the same way in every culture.
+            config.AppSettings.Settings.Add("Font", TypeDescriptor.GetConverter(typeof(Font)).ConvertToInvariantString(this._font));
             config.AppSettings.Settings.Add("LastFieldPath", this._lastFieldPath);
             config.AppSettings.Settings.Add("DatPathIni", _datIni);
             config.AppSettings.Settings.Add("DatPathNew", _datNew);
@@ -500,7 +500,7 @@ namespace Evlano
             if (ConfigurationManager.AppSettings["VerticalResize"] == null) configObj.AppSettings.Settings.Add("VerticalResize", "true");
             if (ConfigurationManager.AppSettings["OnlyUsedMessages"] == null) configObj.AppSettings.Settings.Add("OnlyUsedMessages", "false");
             if (ConfigurationManager.AppSettings["CheckWinSize"] == null) configObj.AppSettings.Settings.Add("CheckWinSize", "true");
-            if (ConfigurationManager.AppSettings["Font"] == null) configObj.AppSettings.Settings.Add("Font", "Consolas; 10; style=Regular");
+            if (ConfigurationManager.AppSettings["Font"] == null) configObj.AppSettings.Settings.Add("Font", "Consolas, 10pt");
             if (ConfigurationManager.AppSettings["AsciiTable"] == null) configObj.AppSettings.Settings.Add("AsciiTable", Application.StartupPath + @"\data\AsciiTable.xml");
             if (ConfigurationManager.AppSettings["LastFieldPath"] == null) configObj.AppSettings.Settings.Add("LastFieldPath", Application.StartupPath);
             if (ConfigurationManager.AppSettings["DatPathIni"] == null) configObj.AppSettings.Settings.Add("DatPathIni", Application.StartupPath);
@@ -519,7 +519,7 @@ namespace Evlano
             this._vertRedim = Convert.ToBoolean(ConfigurationManager.AppSettings["VerticalResize"]);
             this._usedMessagesOnly = Convert.ToBoolean(ConfigurationManager.AppSettings["OnlyUsedMessages"]);
             TypeConverter converter = TypeDescriptor.GetConverter(typeof(Font));
-            this._font = (Font)converter.ConvertFromString(ConfigurationManager.AppSettings["Font"]);
+            this._font = (Font)converter.ConvertFromInvariantString(ConfigurationManager.AppSettings["Font"]);
             this._asciiPath = ConfigurationManager.AppSettings["AsciiTable"];
             this._lastFieldPath = ConfigurationManager.AppSettings["LastFieldPath"];
             this._datIni = ConfigurationManager.AppSettings["DatPathIni"];
@@ -952,8 +952,8 @@ namespace Evlano
                     // The table is reloaded and the messages are re-read, so that a new table path
                     // or the used-messages filter takes effect. Pending edits are pushed to the
                     // manager first so they are not lost.
-                    _ff7Manager.Resources.Reload(eAsciiTable.FIELD, _asciiPath);
                     if (rtbDialogs.Modified) SaveMessages();
+                    _ff7Manager.Resources.Reload(eAsciiTable.FIELD, _asciiPath);
                     SetEditor(_ff7Manager.GetMessages(_usedMessagesOnly));
                 }
 
