@@ -18,6 +18,8 @@ namespace Evlano
         private System.Windows.Forms.Button btnSaveIn;
         private System.Windows.Forms.Button btnSave;
         private System.Windows.Forms.Button btnSaveInIso;
+        private System.Windows.Forms.Button btnImport;
+        private System.Windows.Forms.Button btnExport;
         private System.Windows.Forms.ContextMenuStrip cmsMsg;
         private System.Windows.Forms.ToolStripProgressBar tspbBusy;
         private System.Windows.Forms.ToolStripStatusLabel tssLBusy;
@@ -160,6 +162,8 @@ namespace Evlano
             this.dlgSaveTxt = new System.Windows.Forms.SaveFileDialog();
             this.gbOpen = new System.Windows.Forms.GroupBox();
             this.btnSaveInIso = new System.Windows.Forms.Button();
+            this.btnImport = new System.Windows.Forms.Button();
+            this.btnExport = new System.Windows.Forms.Button();
             this.btnOpen = new System.Windows.Forms.Button();
             this.btnSaveIn = new System.Windows.Forms.Button();
             this.btnSave = new System.Windows.Forms.Button();
@@ -454,7 +458,7 @@ namespace Evlano
             // 
             this.gbOptions.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
             this.gbOptions.Controls.Add(this.btnOptions);
-            this.gbOptions.Location = new System.Drawing.Point(605, 27);
+            this.gbOptions.Location = new System.Drawing.Point(741, 27);
             this.gbOptions.Name = "gbOptions";
             this.gbOptions.Size = new System.Drawing.Size(58, 62);
             this.gbOptions.TabIndex = 4;
@@ -512,13 +516,15 @@ namespace Evlano
             // 
             // gbOpen
             // 
+            this.gbOpen.Controls.Add(this.btnExport);
+            this.gbOpen.Controls.Add(this.btnImport);
             this.gbOpen.Controls.Add(this.btnSaveInIso);
             this.gbOpen.Controls.Add(this.btnOpen);
             this.gbOpen.Controls.Add(this.btnSaveIn);
             this.gbOpen.Controls.Add(this.btnSave);
             this.gbOpen.Location = new System.Drawing.Point(12, 28);
             this.gbOpen.Name = "gbOpen";
-            this.gbOpen.Size = new System.Drawing.Size(352, 61);
+            this.gbOpen.Size = new System.Drawing.Size(488, 61);
             this.gbOpen.TabIndex = 1;
             this.gbOpen.TabStop = false;
             this.gbOpen.Text = "Files";
@@ -535,6 +541,26 @@ namespace Evlano
             this.btnSaveInIso.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
             this.btnSaveInIso.UseVisualStyleBackColor = true;
             this.btnSaveInIso.Click += new System.EventHandler(this.btnSaveInIso_Click);
+            // 
+            // btnImport
+            // 
+            this.btnImport.Location = new System.Drawing.Point(352, 19);
+            this.btnImport.Name = "btnImport";
+            this.btnImport.Size = new System.Drawing.Size(62, 34);
+            this.btnImport.TabIndex = 10;
+            this.btnImport.Text = "Import...";
+            this.btnImport.UseVisualStyleBackColor = true;
+            this.btnImport.Click += new System.EventHandler(this.btnImport_Click);
+            // 
+            // btnExport
+            // 
+            this.btnExport.Location = new System.Drawing.Point(420, 19);
+            this.btnExport.Name = "btnExport";
+            this.btnExport.Size = new System.Drawing.Size(62, 34);
+            this.btnExport.TabIndex = 11;
+            this.btnExport.Text = "Export...";
+            this.btnExport.UseVisualStyleBackColor = true;
+            this.btnExport.Click += new System.EventHandler(this.btnExport_Click);
             // 
             // btnOpen
             // 
@@ -792,7 +818,7 @@ namespace Evlano
             this.gbCommands.Controls.Add(this.btnCmdPurple);
             this.gbCommands.Controls.Add(this.btnCmdGray);
             this.gbCommands.Enabled = false;
-            this.gbCommands.Location = new System.Drawing.Point(370, 28);
+            this.gbCommands.Location = new System.Drawing.Point(506, 28);
             this.gbCommands.Name = "gbCommands";
             this.gbCommands.Size = new System.Drawing.Size(229, 61);
             this.gbCommands.TabIndex = 11;
@@ -1074,7 +1100,7 @@ namespace Evlano
             this.tcDialogs.Location = new System.Drawing.Point(203, 95);
             this.tcDialogs.Name = "tcDialogs";
             this.tcDialogs.SelectedIndex = 0;
-            this.tcDialogs.Size = new System.Drawing.Size(460, 424);
+            this.tcDialogs.Size = new System.Drawing.Size(596, 424);
             this.tcDialogs.TabIndex = 25;
             // 
             // tpMessages
@@ -1125,7 +1151,7 @@ namespace Evlano
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.ClientSize = new System.Drawing.Size(675, 544);
+            this.ClientSize = new System.Drawing.Size(811, 544);
             this.Controls.Add(this.tcDialogs);
             this.Controls.Add(this.pbField);
             this.Controls.Add(this.tvFiles);

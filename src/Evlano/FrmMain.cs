@@ -733,8 +733,8 @@ namespace Evlano
                     }
                     else
                     {
-                        // Files with no category entry go to the last top-level node.
-                        this.tvFiles.Nodes[this.tvFiles.Nodes.Count - 1].Nodes.Add(tNode);
+                        // Files with no category entry go to "Others".
+                        this.tvFiles.Nodes["Others"].Nodes.Add(tNode);
                     }
 
                     tspbBusy.PerformStep();

@@ -1,0 +1,94 @@
+using System.Collections.Generic;
+using System.IO;
+using soldier;
+using Xunit;
+
+namespace Evlano.Tests
+{
+    public class FieldSaveTests
+    {
+        private static List<byte[]> ScriptBytes(FF7FieldManager pManager)
+        {
+            List<byte[]> scripts = new List<byte[]>();
+            foreach (FF7Entity entity in pManager.Entities)
+                foreach (List<byte> script in entity.ScriptData) scripts.Add(script.ToArray());
+            return scripts;
+        }
+
+        [Fact]
+        public void EditedMessageIsSavedAndTheRestKept()
+        {
+            FF7FieldManager manager = new FF7FieldManager(@"data\AsciiTable.xml");
+            string dir = MadeField.NewFolder();
+            try
+            {
+                string file = MadeField.Sample(manager.Resources).Write(Path.Combine(dir, "TEST.DAT"));
+                manager.LoadScriptFromFile(file, false);
+                List<string> messages = manager.GetMessages(false);
+                List<byte[]> scripts = ScriptBytes(manager);
+
+                // Shorter than before, so the data area moves back.
+                messages[0] = "Hi{END}";
+                manager.SetMessages(messages, false, false);
+                manager.SaveScriptInFile();
+
+                manager.LoadScriptFromFile(file, false);
+                Assert.Equal(new[] { "Hi{END}", "{RED}Danger{WHITE}, {CLOUD}!\nRun{END}", "Bye.{END}" }, manager.GetMessages(false));
+                Assert.Equal(scripts, ScriptBytes(manager));
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public void UnchangedSaveGivesTheSameBytes()
+        {
+            FF7FieldManager manager = new FF7FieldManager(@"data\AsciiTable.xml");
+            string dir = MadeField.NewFolder();
+            try
+            {
+                MadeField field = MadeField.Sample(manager.Resources);
+                // The messages end off a 4-byte boundary, so zeros pad them up to the data area.
+                string file = field.Write(Path.Combine(dir, "TEST.DAT"));
+                manager.LoadScriptFromFile(file, false);
+                manager.SetMessages(manager.GetMessages(false), false, false);
+                manager.SaveScriptInFile(Path.Combine(dir, "COPY.DAT"));
+
+                byte[] saved = FF7FieldManager.Decompress(File.ReadAllBytes(Path.Combine(dir, "COPY.DAT"))).ToArray();
+                Assert.Equal(field.Decompressed(), saved);
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public void LongerMessageGetsABiggerWindow()
+        {
+            FF7FieldManager manager = new FF7FieldManager(@"data\AsciiTable.xml");
+            string dir = MadeField.NewFolder();
+            try
+            {
+                string file = MadeField.Sample(manager.Resources).Write(Path.Combine(dir, "TEST.DAT"));
+                manager.LoadScriptFromFile(file, false);
+                List<string> messages = manager.GetMessages(false);
+                messages[1] = "One\nTwo\nThree\nFour with a much longer line than the window had room for{END}";
+                manager.SetMessages(messages, true, true);
+                manager.SaveScriptInFile();
+
+                manager.LoadScriptFromFile(file, false);
+                FF7EventObject window = manager.Entities[1].Scripts[1][0];
+                Assert.Equal(eventOpCodes.EVT_WINDOW, window.OpCode);
+                Assert.Equal(4 * 16 + 9, (int)window.Params["Height"]);
+                Assert.True(window.Params["Width"] > 200);
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+    }
+}
