@@ -269,6 +269,11 @@ namespace Evlano
         private string InitializeColorTable()
         {
             string rtf = rtbDialogs.Rtf;
+            // Mono's Rtf leaves the last '}' of some text runs unescaped, and the text read back
+            // would lose them: every '}' between \pard and the closing one is text.
+            int iBody = rtf.IndexOf(@"\pard");
+            int iLast = rtf.LastIndexOf('}');
+            if (iBody >= 0) rtf = rtf.Substring(0, iBody) + Regex.Replace(rtf.Substring(iBody, iLast - iBody), @"(?<!\\)\}", @"\}") + rtf.Substring(iLast);
             int iColorPos = rtf.IndexOf("colortbl;");
 
             if (iColorPos != -1)
@@ -288,7 +293,7 @@ namespace Evlano
                 {
                     iBracketPos = rtf.IndexOf('}', iRtfStart) - 1;
                 }
-                rtf = rtf.Insert(iBracketPos, @"{\colortbl; \red255\green0\blue0;\red0\green200\blue0;\red0\green0\blue255;}");
+                rtf = rtf.Insert(iBracketPos, @"{\colortbl;\red255\green0\blue0;\red0\green200\blue0;\red0\green0\blue255;}");
             }
 
             return rtf;
