@@ -923,8 +923,7 @@ namespace Evlano
             if (dResult != DialogResult.OK) return;
 
             rtbDialogs.Lines = File.ReadAllLines(this.dlgOpenTxt.FileName);
-            this.ssField.Items.Clear();
-            this.ssField.Items.Add("Dialogs imported from: " + this.dlgOpenTxt.FileName);
+            this.tssLBusy.Text = "Dialogs imported from: " + this.dlgOpenTxt.FileName;
         }
 
         private void btnExport_Click(object sender, EventArgs e)
@@ -934,8 +933,7 @@ namespace Evlano
             if (dResult != DialogResult.OK) return;
 
             File.WriteAllLines(this.dlgSaveTxt.FileName, rtbDialogs.Lines);
-            this.ssField.Items.Clear();
-            this.ssField.Items.Add("Dialogs exported in: " + this.dlgSaveTxt.FileName);
+            this.tssLBusy.Text = "Dialogs exported in: " + this.dlgSaveTxt.FileName;
         }
         private void btnOptions_Click(object sender, EventArgs e)
         {
