@@ -1839,9 +1839,9 @@ namespace soldier
 
             Boolean test = false;
             Boolean test2 = false;
-            // previous starts as the first character. It only matters after an accent byte, so its
-            // initial value is never used for a lookup.
-            Char previous = pMessage[0];   // Sauvegarde du caractère précédent pour utiliser Sizetable! (valeur bidon pour l'instant)
+            // previous only matters after an accent byte, so its initial value is never used for a
+            // lookup. A message emptied in the editor has no first character to start from.
+            Char previous = (Char)0;   // Sauvegarde du caractère précédent pour utiliser Sizetable! (valeur bidon pour l'instant)
             foreach (Char byt in pMessage)  // Parcours des octets du chemin d'affichage : les différentes lignes du message
             {
                 fullMsg += byt;

@@ -66,6 +66,26 @@ namespace Evlano.Tests
         }
 
         [Fact]
+        public void EmptiedMessageIsSavedWithItsWindowResized()
+        {
+            FF7FieldManager manager = new FF7FieldManager(@"data\AsciiTable.xml");
+            string dir = MadeField.NewFolder();
+            try
+            {
+                string file = MadeField.Sample(manager.Resources).Write(Path.Combine(dir, "TEST.DAT"));
+                manager.LoadScriptFromFile(file, false);
+                List<string> messages = manager.GetMessages(false);
+                messages[0] = "";
+                manager.SetMessages(messages, true, true);
+                manager.SaveScriptInFile();
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
         public void LongerMessageGetsABiggerWindow()
         {
             FF7FieldManager manager = new FF7FieldManager(@"data\AsciiTable.xml");

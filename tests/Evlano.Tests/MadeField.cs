@@ -2,6 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using soldier;
+using Xunit;
+
+// Every event the library decodes is numbered and listed in static fields (FF7EventObject), so
+// two fields loaded at once from two test classes corrupt each other: tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Evlano.Tests
 {
