@@ -269,6 +269,11 @@ namespace Evlano
         private string InitializeColorTable()
         {
             string rtf = rtbDialogs.Rtf;
+            // Mono's Rtf leaves the last '}' of some text runs unescaped, and the text read back
+            // would lose them: every '}' between \pard and the closing one is text.
+            int iBody = rtf.IndexOf(@"\pard");
+            int iLast = rtf.LastIndexOf('}');
+            if (iBody >= 0) rtf = rtf.Substring(0, iBody) + Regex.Replace(rtf.Substring(iBody, iLast - iBody), @"(?<!\\)\}", @"\}") + rtf.Substring(iLast);
             int iColorPos = rtf.IndexOf("colortbl;");
 
             if (iColorPos != -1)
@@ -288,7 +293,7 @@ namespace Evlano
                 {
                     iBracketPos = rtf.IndexOf('}', iRtfStart) - 1;
                 }
-                rtf = rtf.Insert(iBracketPos, @"{\colortbl; \red255\green0\blue0;\red0\green200\blue0;\red0\green0\blue255;}");
+                rtf = rtf.Insert(iBracketPos, @"{\colortbl;\red255\green0\blue0;\red0\green200\blue0;\red0\green0\blue255;}");
             }
 
             return rtf;
@@ -733,8 +738,8 @@ namespace Evlano
                     }
                     else
                     {
-                        // Files with no category entry go to the last top-level node.
-                        this.tvFiles.Nodes[this.tvFiles.Nodes.Count - 1].Nodes.Add(tNode);
+                        // Files with no category entry go to "Others".
+                        this.tvFiles.Nodes["Others"].Nodes.Add(tNode);
                     }
 
                     tspbBusy.PerformStep();
@@ -918,8 +923,7 @@ namespace Evlano
             if (dResult != DialogResult.OK) return;
 
             rtbDialogs.Lines = File.ReadAllLines(this.dlgOpenTxt.FileName);
-            this.ssField.Items.Clear();
-            this.ssField.Items.Add("Dialogs imported from: " + this.dlgOpenTxt.FileName);
+            this.tssLBusy.Text = "Dialogs imported from: " + this.dlgOpenTxt.FileName;
         }
 
         private void btnExport_Click(object sender, EventArgs e)
@@ -929,8 +933,7 @@ namespace Evlano
             if (dResult != DialogResult.OK) return;
 
             File.WriteAllLines(this.dlgSaveTxt.FileName, rtbDialogs.Lines);
-            this.ssField.Items.Clear();
-            this.ssField.Items.Add("Dialogs exported in: " + this.dlgSaveTxt.FileName);
+            this.tssLBusy.Text = "Dialogs exported in: " + this.dlgSaveTxt.FileName;
         }
         private void btnOptions_Click(object sender, EventArgs e)
         {
