@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.IO;
 using soldier;
 using Xunit;
@@ -150,6 +151,22 @@ namespace Evlano.Tests
         {
             File.WriteAllBytes(pPath, Build());
             return pPath;
+        }
+
+        /// <summary>
+        /// Runs pTest with the settings file put back afterwards: every FrmMain saves it, and
+        /// under Mono a second FrmMain in one process saves it without its settings.
+        /// </summary>
+        public static void KeepingSettings(Action pTest)
+        {
+            string config = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile;
+            byte[] saved = File.ReadAllBytes(config);
+            try { pTest(); }
+            finally
+            {
+                File.WriteAllBytes(config, saved);
+                ConfigurationManager.RefreshSection("appSettings");
+            }
         }
 
         /// <summary>A fresh folder under the temp folder, removed by the caller.</summary>

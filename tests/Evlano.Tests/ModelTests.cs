@@ -7,7 +7,6 @@ namespace Evlano.Tests
 {
     // FrmMain sends FF7UpdateManager's log to its own list: StartTests' form is disposed after
     // its test, so these tests run apart from it and send the log nowhere.
-    [Collection("FrmMain log")]
     public class ModelTests
     {
         public ModelTests()

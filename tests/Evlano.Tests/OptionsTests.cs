@@ -48,24 +48,11 @@ namespace Evlano.Tests
             tvFiles.SelectedNode = node;
         }
 
-        /// <summary>Runs pTest with a copy of the settings file put back afterwards.</summary>
-        private static void KeepingSettings(Action pTest)
-        {
-            string config = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile;
-            byte[] saved = File.ReadAllBytes(config);
-            try { pTest(); }
-            finally
-            {
-                File.WriteAllBytes(config, saved);
-                ConfigurationManager.RefreshSection("appSettings");
-            }
-        }
-
         [Fact]
         public void OkWritesTheOwnerAppliesAndSavesWhatTheNextStartReads()
         {
             string dir = MadeField.NewFolder();
-            KeepingSettings(delegate
+            MadeField.KeepingSettings(delegate
             {
                 using (FrmMain form = new FrmMain())
                 {
@@ -118,7 +105,7 @@ namespace Evlano.Tests
         [Fact]
         public void CancelChangesNothing()
         {
-            KeepingSettings(delegate
+            MadeField.KeepingSettings(delegate
             {
                 string config = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile;
                 using (FrmMain form = new FrmMain())
@@ -146,7 +133,7 @@ namespace Evlano.Tests
         public void EditsMadeBeforeATableChangeAreEncodedWithTheOldTable()
         {
             string dir = MadeField.NewFolder();
-            KeepingSettings(delegate
+            MadeField.KeepingSettings(delegate
             {
                 // A table where 'a' and 'b' swap codes.
                 XmlDocument table = new XmlDocument();

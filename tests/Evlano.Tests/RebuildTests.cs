@@ -46,6 +46,8 @@ namespace Evlano.Tests
             string dir = MadeField.NewFolder();
             try
             {
+                MadeField.KeepingSettings(delegate
+                {
                 using (FrmMain main = new FrmMain())
                 {
                     MakeFolders(main.FieldManager.Resources, dir);
@@ -61,6 +63,7 @@ namespace Evlano.Tests
                     Assert.Contains(log, l => l.Contains("Message 002 is too large"));
                     Assert.Contains(log, l => l.StartsWith("FIELD.DAT: rebuilt"));
                 }
+                });
             }
             finally
             {
@@ -74,6 +77,8 @@ namespace Evlano.Tests
             string dir = MadeField.NewFolder();
             try
             {
+                MadeField.KeepingSettings(delegate
+                {
                 using (FrmMain main = new FrmMain())
                 {
                     MakeFolders(main.FieldManager.Resources, dir);
@@ -85,6 +90,7 @@ namespace Evlano.Tests
                     Assert.True(File.Exists(Path.Combine(dir, "res", "FIELD.DAT")));
                     Assert.False(File.Exists(Path.Combine(dir, "res", "BROKEN.DAT")));
                 }
+                });
             }
             finally
             {

@@ -5,7 +5,6 @@ using Xunit;
 
 namespace Evlano.Tests
 {
-    [Collection("FrmMain log")]
     public class StartTests
     {
         private static ToolStripMenuItem FindItem(ToolStripItemCollection pItems, string pName)
@@ -24,14 +23,17 @@ namespace Evlano.Tests
         [Fact]
         public void MainFormStartsWithTheTableTexts()
         {
-            using (FrmMain form = new FrmMain())
+            MadeField.KeepingSettings(delegate
             {
-                Assert.NotNull(form.FieldManager);
-                // The Add command menu is the editor's context menu.
-                ToolStripItemCollection menu = form.Controls.Find("rtbDialogs", true).Single().ContextMenuStrip.Items;
-                Assert.Equal("{CHOICE}", FindItem(menu, "choiceToolStripMenuItem").Text);
-                Assert.Equal(form.FieldManager.Resources.AsciiTableExtract[65244], FindItem(menu, "pauseToolStripMenuItem").Text);
-            }
+                using (FrmMain form = new FrmMain())
+                {
+                    Assert.NotNull(form.FieldManager);
+                    // The Add command menu is the editor's context menu.
+                    ToolStripItemCollection menu = form.Controls.Find("rtbDialogs", true).Single().ContextMenuStrip.Items;
+                    Assert.Equal("{CHOICE}", FindItem(menu, "choiceToolStripMenuItem").Text);
+                    Assert.Equal(form.FieldManager.Resources.AsciiTableExtract[65244], FindItem(menu, "pauseToolStripMenuItem").Text);
+                }
+            });
         }
     }
 }
