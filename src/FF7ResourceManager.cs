@@ -25,11 +25,6 @@ namespace soldier
             }
             set { _values[pCode] = value; }
         }
-
-        internal IEnumerable<KeyValuePair<Int32, T>> Entries
-        {
-            get { return _values; }
-        }
     }
 
     /// <summary>
