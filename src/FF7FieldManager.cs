@@ -2767,6 +2767,8 @@ namespace soldier
                     return new EVT_BATTLE();
                 case (eventOpCodes.EVT_BTLON):
                     return new EVT_BTLON();
+                case (eventOpCodes.EVT_LINE):
+                    return new EVT_LINE();
                 case (eventOpCodes.EVT_MPJPO):
                     return new EVT_MPJPO();
                 case (eventOpCodes.EVT_GAMEOVER):
@@ -2849,6 +2851,8 @@ namespace soldier
                     return new EVT_2BYTE();
                 case (eventOpCodes.EVT_TUTOR):
                     return new EVT_TUTOR();
+                case (eventOpCodes.EVT_WCLS):
+                    return new EVT_WCLS();
                 case (eventOpCodes.EVT_WSIZW):
                     return new EVT_WSIZW();
                 case (eventOpCodes.EVT_WSPCL):
