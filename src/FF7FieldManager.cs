@@ -490,9 +490,8 @@ namespace soldier
             for (Int32 i = 0; i < _nbrUnkNames; i++)
             {
                 // Names are written as fixed 8-byte fields, padded with zeros. The write length
-                // uses the string length, so a name must be at most 8 characters and encode to one
-                // byte per character.
-                ms.Write(Encoding.Default.GetBytes(_unkNames[i]), 0, _unkNames[i].Length);
+                // uses the string length, so a name must be at most 8 characters, one byte each.
+                ms.Write(Array.ConvertAll(_unkNames[i].ToCharArray(), c => (Byte)c), 0, _unkNames[i].Length);
                 for (Int32 o = _unkNames[i].Length; o < 8; o++)
                 {
                     ms.WriteByte(0);
@@ -503,7 +502,7 @@ namespace soldier
             // Names of entities
             for (Int32 i = 0; i < _entities.Count; i++)
             {
-                ms.Write(Encoding.Default.GetBytes(_entities[i].Name), 0, _entities[i].Name.Length);
+                ms.Write(Array.ConvertAll(_entities[i].Name.ToCharArray(), c => (Byte)c), 0, _entities[i].Name.Length);
                 for (Int32 o = _entities[i].Name.Length; o < 8; o++)
                 {
                     ms.WriteByte(0);
