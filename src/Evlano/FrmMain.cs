@@ -1095,7 +1095,8 @@ namespace Evlano
         }
         private void pasteToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            if (rtbDialogs.Enabled) rtbDialogs.Paste();
+            // Pasted as plain text: the RTF Mono puts on the clipboard drops the text's '}'.
+            if (rtbDialogs.Enabled) rtbDialogs.Paste(DataFormats.GetFormat(DataFormats.Text));
         }
         private void cmsMsg_Opening(object sender, CancelEventArgs e)
         {
