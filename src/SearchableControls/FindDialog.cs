@@ -18,7 +18,6 @@ namespace SearchableControls
         private bool firstSearch = true;
         private Form form;
         private TextBox txtFind;
-        private CheckBox chkMatchCase;
         private Label lblStatus;
 
         public event SearchEventHandler SearchRequested;
@@ -81,11 +80,9 @@ namespace SearchableControls
         private void btnFind_Click(object sender, EventArgs e)
         {
             if (txtFind.Text.Length == 0) return;
-            RegexOptions options = chkMatchCase.Checked ? RegexOptions.None : RegexOptions.IgnoreCase;
-            if (searchRegularExpression == null || searchRegularExpression.ToString() != Regex.Escape(txtFind.Text)
-                || searchRegularExpression.Options != options)
+            if (searchRegularExpression == null || searchRegularExpression.ToString() != Regex.Escape(txtFind.Text))
             {
-                SearchRegularExpression = new Regex(Regex.Escape(txtFind.Text), options);
+                SearchRegularExpression = new Regex(Regex.Escape(txtFind.Text), RegexOptions.IgnoreCase);
             }
             FindNext();
         }
@@ -94,7 +91,6 @@ namespace SearchableControls
         {
             form = new Form();
             txtFind = new TextBox();
-            chkMatchCase = new CheckBox();
             lblStatus = new Label();
             Button btnFind = new Button();
             Button btnClose = new Button();
@@ -105,10 +101,7 @@ namespace SearchableControls
             lblFind.AutoSize = true;
             txtFind.Location = new Point(80, 9);
             txtFind.Size = new Size(200, 20);
-            chkMatchCase.Text = "Match case";
-            chkMatchCase.Location = new Point(80, 36);
-            chkMatchCase.AutoSize = true;
-            lblStatus.Location = new Point(8, 64);
+            lblStatus.Location = new Point(8, 40);
             lblStatus.Size = new Size(272, 20);
             btnFind.Text = "Find next";
             btnFind.Location = new Point(290, 8);
@@ -123,10 +116,10 @@ namespace SearchableControls
             form.FormBorderStyle = FormBorderStyle.FixedToolWindow;
             form.ShowInTaskbar = false;
             form.StartPosition = FormStartPosition.CenterParent;
-            form.ClientSize = new Size(380, 90);
+            form.ClientSize = new Size(380, 70);
             form.AcceptButton = btnFind;
             form.CancelButton = btnClose;
-            form.Controls.AddRange(new Control[] { lblFind, txtFind, chkMatchCase, lblStatus, btnFind, btnClose });
+            form.Controls.AddRange(new Control[] { lblFind, txtFind, lblStatus, btnFind, btnClose });
             form.FormClosing += delegate(object sender, FormClosingEventArgs e)
             {
                 if (e.CloseReason == CloseReason.UserClosing)
