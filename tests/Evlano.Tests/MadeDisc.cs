@@ -53,11 +53,12 @@ namespace Evlano.Tests
             pDir.Write(rec, 0, rec.Length);
         }
 
-        private static void WriteData(FileStream pFs, uint pSector, byte[] pData)
+        /// <summary>Writes the data bytes of the sectors from pSector on.</summary>
+        public static void WriteData(FileStream pFs, uint pSector, byte[] pData)
         {
             for (int i = 0; i < pData.Length; i += 2048)
             {
-                pFs.Seek((pSector + i / 2048) * SectorSize + 24, SeekOrigin.Begin);
+                pFs.Seek((pSector + i / 2048) * (long)SectorSize + 24, SeekOrigin.Begin);
                 pFs.Write(pData, i, Math.Min(2048, pData.Length - i));
             }
         }
@@ -100,14 +101,15 @@ namespace Evlano.Tests
             return new uint[] { BitConverter.ToUInt32(yamada, pIndex * 8), BitConverter.ToUInt32(yamada, pIndex * 8 + 4) };
         }
 
+        /// <summary>The data bytes of the sectors.</summary>
         public static byte[] Read(string pPath, uint pSector, int pSize)
         {
             byte[] data = new byte[pSize];
-            using (FileStream fs = new FileStream(pPath, FileMode.Open))
+            using (FileStream fs = new FileStream(pPath, FileMode.Open, FileAccess.Read))
             {
                 for (int i = 0; i < pSize; i += 2048)
                 {
-                    fs.Seek((pSector + i / 2048) * SectorSize + 24, SeekOrigin.Begin);
+                    fs.Seek((pSector + i / 2048) * (long)SectorSize + 24, SeekOrigin.Begin);
                     fs.Read(data, i, Math.Min(2048, pSize - i));
                 }
             }

@@ -34,7 +34,7 @@ namespace Evlano.Tests
                     byte[] data = (byte[])pFiles[2 * k + 1];
                     uint sector = FirstSector + (uint)k * 16;
                     WriteRecord(fs, k + 1, (string)pFiles[2 * k], sector, (uint)data.Length);
-                    WriteData(fs, sector, data);
+                    MadeDisc.WriteData(fs, sector, data);
                     Array.Copy(BitConverter.GetBytes(sector), 0, index, IndexOffset + k * 8, 4);
                     Array.Copy(BitConverter.GetBytes(data.Length), 0, index, IndexOffset + k * 8 + 4, 4);
                 }
@@ -46,7 +46,7 @@ namespace Evlano.Tests
                     gz.Write(index, 0, index.Length);
                 byte[] fieldBin = bin.ToArray();
                 WriteRecord(fs, 0, "FIELD.BIN", FieldBinSector, (uint)fieldBin.Length);
-                WriteData(fs, FieldBinSector, fieldBin);
+                MadeDisc.WriteData(fs, FieldBinSector, fieldBin);
 
                 fs.Seek(0x4F694, SeekOrigin.Begin);
                 fs.Write(BitConverter.GetBytes(FieldBinSector), 0, 4);
@@ -71,15 +71,6 @@ namespace Evlano.Tests
             pFs.Write(rec, 0, rec.Length);
         }
 
-        private static void WriteData(FileStream pFs, uint pSector, byte[] pData)
-        {
-            for (int i = 0; i * 2048 < pData.Length; i++)
-            {
-                pFs.Seek((pSector + i) * (long)SectorSize + 24, SeekOrigin.Begin);
-                pFs.Write(pData, i * 2048, Math.Min(2048, pData.Length - i * 2048));
-            }
-        }
-
         /// <summary>Sector and size in the directory record of the file.</summary>
         public static uint[] Record(string pIso, string pName)
         {
@@ -99,26 +90,11 @@ namespace Evlano.Tests
             throw new InvalidOperationException(pName + " has no record");
         }
 
-        /// <summary>The data bytes of the sectors.</summary>
-        public static byte[] Read(string pIso, uint pSector, uint pSize)
-        {
-            byte[] data = new byte[pSize];
-            using (FileStream fs = new FileStream(pIso, FileMode.Open, FileAccess.Read))
-            {
-                for (int i = 0; i * 2048 < data.Length; i++)
-                {
-                    fs.Seek((pSector + i) * (long)SectorSize + 24, SeekOrigin.Begin);
-                    fs.Read(data, i * 2048, Math.Min(2048, data.Length - i * 2048));
-                }
-            }
-            return data;
-        }
-
         /// <summary>FIELD.BIN's index entry k (sector, size), read as the directory record gives it.</summary>
         public static uint[] IndexEntry(string pIso, int pK)
         {
             uint[] rec = Record(pIso, "FIELD.BIN");
-            byte[] bin = Read(pIso, rec[0], rec[1]);
+            byte[] bin = MadeDisc.Read(pIso, rec[0], (int)rec[1]);
             byte[] index = new byte[BitConverter.ToInt32(bin, 0)];
             using (GZipStream gz = new GZipStream(new MemoryStream(bin, 8, bin.Length - 8), CompressionMode.Decompress))
             {
