@@ -81,6 +81,9 @@ namespace Evlano
             try
             {
                 FF7FieldManager manager = new FF7FieldManager(main.AsciiTablePath);
+                // The names' widths are those FrmMain gave the editor's manager.
+                foreach (dialsCharactersID id in Enum.GetValues(typeof(dialsCharactersID)))
+                    manager.Resources.SizeTable[(Int32)id] = main.FieldManager.Resources.SizeTable[(Int32)id];
                 foreach (string original in Directory.GetFiles(main._datIni, "*.DAT"))
                 {
                     string name = Path.GetFileName(original);

@@ -62,6 +62,12 @@ namespace Evlano.Tests
                     Assert.Contains(result.Entities[1].Scripts[2], evt => evt.OpCode == eventOpCodes.EVT_MESSAGE);
                     Assert.Contains(log, l => l.Contains("Message 002 is too large"));
                     Assert.Contains(log, l => l.StartsWith("FIELD.DAT: rebuilt"));
+
+                    // The window of the message naming {CLOUD} is as wide as the editor's Save makes it.
+                    main.FieldManager.LoadScriptFromFile(Path.Combine(dir, "ini", "FIELD.DAT"), false);
+                    main.FieldManager.GetMessages(false);
+                    main.FieldManager.SetMessages(messages, true, true);
+                    Assert.Equal(main.FieldManager.Entities[1].Scripts[1][0].Params["Width"], result.Entities[1].Scripts[1][0].Params["Width"]);
                 }
                 });
             }
