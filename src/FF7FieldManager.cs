@@ -1313,7 +1313,8 @@ namespace soldier
                 }
             }
 
-            _models = tmp;
+            // With no .DAT loaded (models only) there is no entity: the loaded models are all kept.
+            if (_decHeader != null) _models = tmp;
 
             ms.Write(BitConverter.GetBytes(_fh.size_file), 0, 4);
             ms.Write(BitConverter.GetBytes(_fh.offset_section2), 0, 4);

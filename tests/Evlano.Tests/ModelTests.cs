@@ -17,9 +17,9 @@ namespace Evlano.Tests
         /// <summary>
         /// A field's .BSX with two models, laid out as SaveInformationsBSX writes it: model 1 with
         /// one bone, one part (a coloured textured quad and a coloured triangle) and one
-        /// animation; model 0x100 (CLOUD.BCX) with one animation of its own.
+        /// animation; model pSecondId (0x100: CLOUD.BCX) with one animation of its own.
         /// </summary>
-        private static byte[] MadeBsx()
+        private static byte[] MadeBsx(ushort pSecondId = 0x100)
         {
             MemoryStream ms = new MemoryStream();
             BinaryWriter w = new BinaryWriter(ms);
@@ -43,7 +43,7 @@ namespace Evlano.Tests
             // 132: section 2
             w.Write(0x80000000u + 132); w.Write(2u); w.Write(180u); w.Write(new byte[] { 1, 2, 3, 4 });
             WriteEntry(w, 1, 96, 1, 1, 1);
-            WriteEntry(w, 0x100, 100, 0, 0, 1);
+            WriteEntry(w, pSecondId, 100, 0, 0, 1);
             // 244: model 1's bone, part and animation headers
             w.Write((short)40); w.Write((byte)0xFF); w.Write((byte)1);
             w.Write(new byte[] { 0, 0, 4, 4, 1, 0, 0, 0, 0, 0, 1, 0 });
@@ -112,6 +112,23 @@ namespace Evlano.Tests
                 FF7FieldManager again = new FF7FieldManager(@"data\AsciiTable.xml");
                 again.LoadFromISO(iso, "TEST", false);
                 Check(again);
+
+                // Models loaded alone (no .DAT, so no entity) are all saved back.
+                again.LoadFromISO_ModelsOnly(iso, "TEST", false);
+                again.SaveInISO_ModelsOnly(iso);
+                manager.ExtractFromISO(iso, "TEST.BSX", file);
+                Assert.Equal(bsx, File.ReadAllBytes(file));
+                again.Models[0].ScreenSize = 12;
+                again.SaveInISO_ModelsOnly(iso);
+                again.LoadFromISO_ModelsOnly(iso, "TEST", false);
+                Assert.Equal(12, again.Models[0].ScreenSize);
+
+                // A loose .BSX with no playable character.
+                byte[] loose = MadeBsx(2);
+                File.WriteAllBytes(file, loose);
+                again.LoadModelsFromFile(file, false);
+                again.SaveModelsInFile();
+                Assert.Equal(loose, File.ReadAllBytes(file));
             }
             finally
             {
