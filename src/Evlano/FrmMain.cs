@@ -956,7 +956,19 @@ namespace Evlano
                     // or the used-messages filter takes effect. Pending edits are pushed to the
                     // manager first so they are not lost.
                     if (rtbDialogs.Modified) SaveMessages();
-                    _ff7Manager.Resources.Reload(eAsciiTable.FIELD, _asciiPath);
+                    // A table that cannot be read is handled as at the start: Open stays off
+                    // until a good one is set, and the old table stays loaded.
+                    try
+                    {
+                        _ff7Manager.Resources.Reload(eAsciiTable.FIELD, _asciiPath);
+                    }
+                    catch (Exception ex)
+                    {
+                        MessageBox.Show(ex.Message, "An error occured!");
+                        this.btnOpen.Enabled = false;
+                        openToolStripMenuItem.Enabled = false;
+                        return;
+                    }
                     SetEditor(_ff7Manager.GetMessages(_usedMessagesOnly));
                 }
 

@@ -130,6 +130,42 @@ namespace Evlano.Tests
         }
 
         [Fact]
+        public void AMissingTableIsShownAsAtTheStartAndTheFieldStays()
+        {
+            string dir = MadeField.NewFolder();
+            MadeField.KeepingSettings(delegate
+            {
+                using (FrmMain form = new FrmMain())
+                using (Timer closer = new Timer())
+                {
+                    form.Show();
+                    Application.DoEvents();
+                    LoadField(form, MadeField.Sample(form.FieldManager.Resources).Write(Path.Combine(dir, "TEST.DAT")));
+                    // Closes the error box that follows the dialog.
+                    string shown = null;
+                    closer.Interval = 100;
+                    closer.Tick += delegate
+                    {
+                        Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => !(f is FrmMain) && !(f is FrmOptions));
+                        if (box != null) { shown = box.Text; box.Close(); }
+                    };
+                    closer.Start();
+
+                    RunOptions(form, delegate(FrmOptions dialog)
+                    {
+                        Find<TextBox>(dialog, "txtAsciiTable").Text = Path.Combine(dir, "none.xml");
+                        Find<Button>(dialog, "btnOK").PerformClick();
+                    });
+
+                    Assert.Equal("An error occured!", shown);
+                    Assert.False(Find<Button>(form, "btnOpen").Enabled);
+                    Assert.Contains("Bye.", Find<RichTextBox>(form, "rtbDialogs").Text);
+                }
+            });
+            Directory.Delete(dir, true);
+        }
+
+        [Fact]
         public void EditsMadeBeforeATableChangeAreEncodedWithTheOldTable()
         {
             string dir = MadeField.NewFolder();
