@@ -247,7 +247,8 @@ namespace Evlano
         //Retourne une table des messages de champ à partir d'une RichTextBox
         private List<string> GetMessagesFromRichTextBox(RichTextBox pRtb)
         {
-            string Script = pRtb.Text;
+            // Under Mono the text ends with a newline after the last message, which is not part of it.
+            string Script = Regex.Replace(pRtb.Text, @"\n\z", "");
             // Splits the editor text on the header lines SetEditor writes: three hex digits
             // followed by the 48-dash SEPARATOR, with at most one newline on each side. The
             // decimal D3 numbers SetEditor writes are valid hex, so headers parse back. For
@@ -349,6 +350,8 @@ namespace Evlano
             int numberOfMsg;
 
             numberOfMsg = SaveMessages();
+            // -1: the messages were refused (no field loaded) and the error is already shown.
+            if (numberOfMsg < 0) return;
 
             try
             {

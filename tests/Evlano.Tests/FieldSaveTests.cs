@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
 using soldier;
 using Xunit;
 
@@ -63,6 +65,59 @@ namespace Evlano.Tests
             {
                 Directory.Delete(dir, true);
             }
+        }
+
+        [Fact]
+        public void EditorSaveOfAnUnchangedFieldKeepsItsBytes()
+        {
+            string dir = MadeField.NewFolder();
+            MadeField.KeepingSettings(delegate
+            {
+                using (FrmMain form = new FrmMain())
+                {
+                    form.Show();
+                    Application.DoEvents();
+                    // The sample's windows are not the size the editor would give them.
+                    form.VertResize = form.HorizResize = false;
+                    MadeField field = MadeField.Sample(form.FieldManager.Resources);
+                    string file = field.Write(Path.Combine(dir, "TEST.DAT"));
+                    OptionsTests.LoadField(form, file);
+                    OptionsTests.Find<Button>(form, "btnSave").PerformClick();
+                    OptionsTests.Find<Button>(form, "btnSave").PerformClick();
+                    Assert.Equal(field.Decompressed(), FF7FieldManager.Decompress(File.ReadAllBytes(file)).ToArray());
+                }
+            });
+            Directory.Delete(dir, true);
+        }
+
+        [Fact]
+        public void SaveAfterAFieldFailedToLoadIsRefusedAndTheProgramGoesOn()
+        {
+            string dir = MadeField.NewFolder();
+            MadeField.KeepingSettings(delegate
+            {
+                using (FrmMain form = new FrmMain())
+                {
+                    form.Show();
+                    Application.DoEvents();
+                    byte[] packed = MadeField.Sample(form.FieldManager.Resources).Build();
+                    File.WriteAllBytes(Path.Combine(dir, "TEST.DAT"), packed);
+                    byte[] damaged = packed.Take(packed.Length / 2).ToArray();
+                    File.WriteAllBytes(Path.Combine(dir, "BAD.DAT"), damaged);
+                    OptionsTests.LoadField(form, Path.Combine(dir, "TEST.DAT"));
+
+                    // The load's error, then the save's.
+                    List<string> shown = OptionsTests.ClosingBoxes(delegate
+                    {
+                        OptionsTests.LoadField(form, Path.Combine(dir, "BAD.DAT"));
+                        OptionsTests.Find<Button>(form, "btnSave").PerformClick();
+                    });
+                    Assert.Equal(2, shown.Count);
+                    Assert.Equal(damaged, File.ReadAllBytes(Path.Combine(dir, "BAD.DAT")));
+                    Assert.Equal(packed, File.ReadAllBytes(Path.Combine(dir, "TEST.DAT")));
+                }
+            });
+            Directory.Delete(dir, true);
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Configuration;
 using System.Drawing;
 using System.IO;
@@ -12,7 +13,7 @@ namespace Evlano.Tests
 {
     public class OptionsTests
     {
-        private static T Find<T>(Control pParent, string pName) where T : Control
+        internal static T Find<T>(Control pParent, string pName) where T : Control
         {
             return (T)pParent.Controls.Find(pName, true).Single();
         }
@@ -40,8 +41,26 @@ namespace Evlano.Tests
             }
         }
 
+        /// <summary>Runs pAct, closing the message boxes it shows; returns their captions.</summary>
+        internal static List<string> ClosingBoxes(Action pAct)
+        {
+            List<string> shown = new List<string>();
+            using (Timer closer = new Timer())
+            {
+                closer.Interval = 100;
+                closer.Tick += delegate
+                {
+                    Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => !(f is FrmMain) && !(f is FrmOptions));
+                    if (box != null) { shown.Add(box.Text); box.Close(); }
+                };
+                closer.Start();
+                pAct();
+            }
+            return shown;
+        }
+
         /// <summary>Loads pFile into the editor as a click on it in the file tree does.</summary>
-        private static void LoadField(FrmMain pForm, string pFile)
+        internal static void LoadField(FrmMain pForm, string pFile)
         {
             TreeView tvFiles = Find<TreeView>(pForm, "tvFiles");
             TreeNode node = tvFiles.Nodes.Add("Others", "Others").Nodes.Add(pFile, Path.GetFileNameWithoutExtension(pFile));
@@ -136,28 +155,20 @@ namespace Evlano.Tests
             MadeField.KeepingSettings(delegate
             {
                 using (FrmMain form = new FrmMain())
-                using (Timer closer = new Timer())
                 {
                     form.Show();
                     Application.DoEvents();
                     LoadField(form, MadeField.Sample(form.FieldManager.Resources).Write(Path.Combine(dir, "TEST.DAT")));
-                    // Closes the error box that follows the dialog.
-                    string shown = null;
-                    closer.Interval = 100;
-                    closer.Tick += delegate
+                    List<string> shown = ClosingBoxes(delegate
                     {
-                        Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => !(f is FrmMain) && !(f is FrmOptions));
-                        if (box != null) { shown = box.Text; box.Close(); }
-                    };
-                    closer.Start();
-
-                    RunOptions(form, delegate(FrmOptions dialog)
-                    {
-                        Find<TextBox>(dialog, "txtAsciiTable").Text = Path.Combine(dir, "none.xml");
-                        Find<Button>(dialog, "btnOK").PerformClick();
+                        RunOptions(form, delegate(FrmOptions dialog)
+                        {
+                            Find<TextBox>(dialog, "txtAsciiTable").Text = Path.Combine(dir, "none.xml");
+                            Find<Button>(dialog, "btnOK").PerformClick();
+                        });
                     });
 
-                    Assert.Equal("An error occured!", shown);
+                    Assert.Equal(new[] { "An error occured!" }, shown);
                     Assert.False(Find<Button>(form, "btnOpen").Enabled);
                     Assert.Contains("Bye.", Find<RichTextBox>(form, "rtbDialogs").Text);
                 }
