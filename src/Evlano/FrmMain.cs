@@ -168,17 +168,17 @@ namespace Evlano
             this.VScrollPos = iPosH;
         }
         /// <summary>
-        /// Recolours only the line that contains pSelection. It walks back and forward to the
-        /// nearest '\n' to find the line bounds, resets the line to black, highlights the control
-        /// words, and then puts the caret back with no selection. Returns the offset where the line
-        /// ends.
+        /// Recolours only the line that contains pSelection. It walks back to the line's first
+        /// character and forward to its '\n' to find the line bounds, resets the line to black,
+        /// highlights the control words, and then puts the caret back with no selection. Returns the
+        /// offset where the line ends.
         /// </summary>
         private int Colorationdd(int pSelection)
         {
             int iCursor;
             int iStart = pSelection;
 
-            for (iCursor = iStart; (iCursor > 0) && (rtbDialogs.Text[iCursor] != '\n'); iCursor--) ;
+            for (iCursor = iStart; (iCursor > 0) && (rtbDialogs.Text[iCursor - 1] != '\n'); iCursor--) ;
             int iBegin = iCursor;
             for (iCursor = iStart; (iCursor < rtbDialogs.TextLength) && (rtbDialogs.Text[iCursor] != '\n'); iCursor++) ;
             int iEnd = iCursor;
@@ -312,6 +312,7 @@ namespace Evlano
             while (iTemp >= pLineStart && iTemp <= pLineEnd)
             {
                 rtbDialogs.SelectionStart = iTemp;
+                rtbDialogs.SelectionLength = pStr.Length;
                 rtbDialogs.SelectionColor = pColor;
                 rtbDialogs.SelectionBackColor = pBackColor;
 
@@ -1019,6 +1020,8 @@ namespace Evlano
         }
         private void rtbDialogs_TextChanged(object sender, EventArgs e)
         {
+            // The line being edited is recoloured, except while the whole text is reassigned.
+            if (this._coloration && !this._bigColor) this.Colorationdd(rtbDialogs.SelectionStart);
         }
 
         #region Designer

@@ -177,6 +177,34 @@ namespace Evlano.Tests
         }
 
         [Fact]
+        public void WithColouringOnTheLineBeingEditedIsRecoloured()
+        {
+            string dir = MadeField.NewFolder();
+            MadeField.KeepingSettings(delegate
+            {
+                using (FrmMain form = new FrmMain())
+                {
+                    form.Show();
+                    Application.DoEvents();
+                    form.Coloration = true;
+                    LoadField(form, MadeField.Sample(form.FieldManager.Resources).Write(Path.Combine(dir, "TEST.DAT")));
+                    RichTextBox rtb = Find<RichTextBox>(form, "rtbDialogs");
+                    // Typed at the end of "Bye.{END}".
+                    int end = rtb.Text.IndexOf("Bye.{END}") + 9;
+                    rtb.Select(end, 0);
+                    rtb.SelectedText = " {PAUSE} ok";
+
+                    Func<int, int> colour = delegate(int i) { rtb.Select(i, 1); return rtb.SelectionColor.ToArgb(); };
+                    Assert.Equal(Color.Blue.ToArgb(), colour(end + 1));
+                    Assert.Equal(Color.Black.ToArgb(), colour(end + 9));
+                    Assert.Equal(Color.Black.ToArgb(), colour(end - 9));
+                    Assert.Equal(Color.Red.ToArgb(), colour(end - 5));
+                }
+            });
+            Directory.Delete(dir, true);
+        }
+
+        [Fact]
         public void EditsMadeBeforeATableChangeAreEncodedWithTheOldTable()
         {
             string dir = MadeField.NewFolder();
