@@ -899,7 +899,13 @@ namespace Evlano
             this.tspbBusy.Visible = true;
             this.Refresh();
 
-            this.SaveMessages();
+            // -1: the messages were refused (no field loaded) and the error is already shown.
+            if (this.SaveMessages() < 0)
+            {
+                this.tspbBusy.Visible = false;
+                this.tssLBusy.Text = "";
+                return;
+            }
             this.tspbBusy.PerformStep();
             try
             {
@@ -973,7 +979,14 @@ namespace Evlano
                         openToolStripMenuItem.Enabled = false;
                         return;
                     }
-                    SetEditor(_ff7Manager.GetMessages(_usedMessagesOnly));
+                    try
+                    {
+                        SetEditor(_ff7Manager.GetMessages(_usedMessagesOnly));
+                    }
+                    catch (FF7Exception ex)
+                    {
+                        MessageBox.Show(ex.Message, "An error occured!");
+                    }
                 }
 
                 this.SaveOptions();

@@ -106,13 +106,17 @@ namespace Evlano.Tests
                     File.WriteAllBytes(Path.Combine(dir, "BAD.DAT"), damaged);
                     OptionsTests.LoadField(form, Path.Combine(dir, "TEST.DAT"));
 
-                    // The load's error, then the save's.
+                    // The load's error, then those of the save, the save in the image and the
+                    // options' re-reading of the messages.
+                    form.IsoFile = MadeIso.Make(Path.Combine(dir, "DISC.BIN"), "TEST.DAT", packed);
                     List<string> shown = OptionsTests.ClosingBoxes(delegate
                     {
                         OptionsTests.LoadField(form, Path.Combine(dir, "BAD.DAT"));
                         OptionsTests.Find<Button>(form, "btnSave").PerformClick();
+                        OptionsTests.Find<Button>(form, "btnSaveInIso").PerformClick();
+                        OptionsTests.RunOptions(form, dialog => OptionsTests.Find<Button>(dialog, "btnOK").PerformClick());
                     });
-                    Assert.Equal(2, shown.Count);
+                    Assert.Equal(4, shown.Count);
                     Assert.Equal(damaged, File.ReadAllBytes(Path.Combine(dir, "BAD.DAT")));
                     Assert.Equal(packed, File.ReadAllBytes(Path.Combine(dir, "TEST.DAT")));
                 }

@@ -23,7 +23,7 @@ namespace Evlano.Tests
         /// controls and click a button. The dialog is closed in any case, so nothing blocks;
         /// pDrive must not throw (no asserts inside it).
         /// </summary>
-        private static void RunOptions(FrmMain pForm, Action<FrmOptions> pDrive)
+        internal static void RunOptions(FrmMain pForm, Action<FrmOptions> pDrive)
         {
             using (Timer timer = new Timer())
             {
