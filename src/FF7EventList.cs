@@ -276,15 +276,16 @@ namespace soldier
 
                     ((FF7EventObjectFlow)this.Get( _parentId )).Jump = value;
                 }
-                // The old event's own target drops the old Id and records the new one, so its
-                // Flags stay matched.
+                // The old event's own target drops the old Id, and records the new one when the
+                // replacement jumps there too, so its Flags stay matched.
                 if( this[pIndex].Params.ContainsKey( "Jump" ) && this[pIndex].Params["Jump"] > 0 )
                 {
                     if( !this.Contains( this[pIndex].Params["Jump"] ) )
                         throw new FF7Exception( "Illegal Jump value!" );
 
                     this.Get( this[pIndex].Params["Jump"] ).Flags.Remove( this[pIndex].Id );
-                    this.Get( this[pIndex].Params["Jump"] ).Flags.Add( value.Id );
+                    if( value.Params.ContainsKey( "Jump" ) && value.Params["Jump"] == this[pIndex].Params["Jump"] )
+                        this.Get( this[pIndex].Params["Jump"] ).Flags.Add( value.Id );
                 }
 
                 base[pIndex] = value;

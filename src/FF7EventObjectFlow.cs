@@ -33,6 +33,8 @@ namespace soldier
                 else
                 { 
                     Params["Jump"] = value.Id;
+                    // A real target ends a jump to the end of the script.
+                    _jmpEndScript = false;
                     
                     // Checked so that setting the same target twice leaves a single entry.
                     if(!_objJmp.Flags.Contains(this.Id))

@@ -74,12 +74,14 @@ namespace soldier.Events
 			// BankA2 3 and BankA3 4.
 			Params.Add("BankA2", Data[2] >> 4);
 			Params.Add("BankA3", Data[2] & 0xF);
-			Params.Add("BankD", (long)Data[3]);
+			// The seven bytes hold no destination: it reads as bank 0, value 0, and EncodeData
+			// writes none.
+			Params.Add("BankD", 0L);
 			Params.Add("ValueT", DecodeOper(Data, 3, zlen.Z_BYTE, false));
 			Params.Add("ValueA1", DecodeOper(Data, 4, zlen.Z_BYTE, false));
 			Params.Add("ValueA2", DecodeOper(Data, 5, zlen.Z_BYTE, false));
 			Params.Add("ValueA3", DecodeOper(Data, 6, zlen.Z_BYTE, false));
-			Params.Add("BankD", DecodeOper(Data, 7, zlen.Z_BYTE, false));
+			Params.Add("ValueD", 0L);
 		}
 
 		internal override void EncodeData()

@@ -21,7 +21,7 @@ namespace soldier.Events
             set
             {
                 Params["DstBank"] = (long)(ushort)(eventBanks)value.bank;
-                Params["DstValue"] = (long)(ushort)value.address;
+                Params["DstValue"] = (long)(short)value.address;
             }
         }
 

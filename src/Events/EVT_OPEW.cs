@@ -26,7 +26,7 @@ namespace soldier.Events
 			set
 			{
 				this.Params["SrcBank"] = (ushort)value.bank;
-				this.Params["SrcValue"] = (ushort)value.address;
+				this.Params["SrcValue"] = (short)value.address;
 			}
 		}
 

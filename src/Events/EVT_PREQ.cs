@@ -8,9 +8,9 @@ namespace soldier.Events
 	{
 		public delegate string DataToStringFunc(EVT_PREQ pEvent);
 		/// <summary>
-		/// This shows CurrentScript and not ScriptId.
+		/// This shows the called script, ScriptId.
 		/// </summary>
-		public static DataToStringFunc DataToStringPrototype = delegate(EVT_PREQ pEvent) { return string.Format("Call {0}[{1}] at priority {2} (NO_WAIT)", pEvent.PartyMember, pEvent.CurrentScript, pEvent.Priority); };
+		public static DataToStringFunc DataToStringPrototype = delegate(EVT_PREQ pEvent) { return string.Format("Call {0}[{1}] at priority {2} (NO_WAIT)", pEvent.PartyMember, pEvent.ScriptId, pEvent.Priority); };
 
 		public EVT_PREQ() : base()
         {

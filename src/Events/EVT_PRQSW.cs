@@ -10,7 +10,7 @@ namespace soldier.Events
         #region DataToString
         public new delegate String DataToStringFunc(EVT_PRQSW pEvent);
 
-        public static DataToStringFunc DataToStringPrototype = (pEvent) => { return String.Format("Call {0}[{1}] at priority {2} (WAIT_START)", pEvent.PartyMember, pEvent.CurrentScript, pEvent.Priority); };
+        public static DataToStringFunc DataToStringPrototype = (pEvent) => { return String.Format("Call {0}[{1}] at priority {2} (WAIT_START)", pEvent.PartyMember, pEvent.ScriptId, pEvent.Priority); };
         #endregion
 
         public EVT_PRQSW()

@@ -99,7 +99,7 @@ namespace soldier.Events
         /// </summary>
         public static DataToStringFunc DataToStringPrototype = (pEvent) =>
             {
-                return String.Format("Exit to script {0} at priority {1}", pEvent.CurrentScript, pEvent.Priority);
+                return String.Format("Exit to script {0} at priority {1}", pEvent.ScriptId, pEvent.Priority);
             };
     }
 }

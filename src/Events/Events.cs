@@ -102,10 +102,10 @@ namespace soldier.Events
         public new delegate String DataToStringFunc(EVT_PRQEW pEvent);
 
         /// <summary>
-        /// Shows the target party member's script, CurrentScript, and the priority slot, marked
+        /// Shows the target party member's script, ScriptId, and the priority slot, marked
         /// WAIT_END because the caller waits for the called script to finish.
         /// </summary>
-        public static DataToStringFunc DataToStringPrototype = (pEvent) => { return String.Format("Call {0}[{1}] at priority {2} (WAIT_END)", pEvent.PartyMember, pEvent.CurrentScript, pEvent.Priority); };
+        public static DataToStringFunc DataToStringPrototype = (pEvent) => { return String.Format("Call {0}[{1}] at priority {2} (WAIT_END)", pEvent.PartyMember, pEvent.ScriptId, pEvent.Priority); };
         #endregion
 
         public EVT_PRQEW()

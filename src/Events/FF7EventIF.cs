@@ -365,7 +365,7 @@ namespace soldier.Events
         /// </summary>
         internal override void OnRemove()
         {
-            FF7EventObject scrCur, scrNext;
+            FF7EventObject scrCur, scrNext, scrJumpP;
             FF7EventObject scrJump;
 
             scrCur = ( this.CurrentScript.IndexOf( this ) > 0 ) ? this.CurrentScript[ this.CurrentScript.IndexOf( this ) - 1 ] : null;
@@ -378,11 +378,15 @@ namespace soldier.Events
                     if ( this.Jump == null )
                         break;
                     // With the parent IF gone, a following else-if stands alone as an IF, and an
-                    // else goes back to a plain jump.
+                    // else (the jump just before the target, as DecodeFlow marks it) goes back to
+                    // a plain jump.
                     if ( this.Jump.EventType == eventFlowTypes.ELSE_IF )
                         this.Jump.EventType = eventFlowTypes.IF;
-                    if ( this.Jump.EventType == eventFlowTypes.ELSE )
-                        this.Jump.EventType = eventFlowTypes.JMP;
+                    scrJumpP = this.CurrentScript[ this.CurrentScript.IndexOf( this.Jump ) - 1 ];
+                    if ( scrJumpP.EventType == eventFlowTypes.ELSE ) {
+                        scrJumpP.EventType = eventFlowTypes.JMP;
+                        scrJumpP.IsParent = false;
+                    }
                     break;
 
                 case eventFlowTypes.ELSE_IF:

@@ -109,10 +109,10 @@ namespace soldier.Events
         {
             string Source = "";
             // When both banks are zero, the two words are read as literals and combined. High 1
-            // and low 4 give 1*256+4 = 260.
+            // and low 4 give 1*65536+4 = 65540.
             if ((int)pEvent.SourceHigh.bank == 0 && (int)pEvent.SourceLow.bank == 0)
             {
-                Source = string.Format("{0}", (pEvent.SourceHigh.address * 256) + pEvent.SourceLow.address);
+                Source = string.Format("{0}", (pEvent.SourceHigh.address * 65536) + pEvent.SourceLow.address);
             }
             else
             {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using soldier;
+using soldier.Events;
 using Xunit;
 
 namespace Evlano.Tests
@@ -21,7 +22,7 @@ namespace Evlano.Tests
             "17 43 04 00 05 00 04 03 00", "5F", "18 50 04 00 08 00 02 02", "5F", "19 60 01 00 07 00 09 03 00", "5F",
             "30 20 08 02", "5F", "31 00 40 02", "5F", "32 00 10 02", "5F", "CB 01 02", "5F", "CC 02 02", "5F",
             "10 02", "5F", "11 03 00", "5F", "12 01", "5F", "13 01 00",
-            "0A 05 30 0D 01 0F", "0B 03 D0 01 0F 06", "39 01 0F 00 00 00", "3A 00 06 02 0E 04", "66 0F 60 02 0E 04 07 0B 05", "9C 01 F0 06 02 0E",
+            "37 00 01 01 00 04 00 03", "0A 05 30 0D 01 0F", "0B 03 D0 01 0F 06", "39 01 0F 00 00 00", "3A 00 06 02 0E 04", "66 0F 60 02 0E 04 07 0B 05", "9C 01 F0 06 02 0E",
             "0F F5 12", "0F F8 00 34", "0F F9", "0F FA", "0F FB 12", "0F FC 12", "0F FF",
             "28 04 01 12", "3C", "3D", "5D 12 34 56 71 23 45 67 1B 12", "28 05 06 12 34", "0F F6 12 34 56", "5E 12 34 56 71 23 45 67", "D0 12 34 56 71 23 45 67 1B 12 34 56 71", "00",
         };
@@ -88,7 +89,16 @@ namespace Evlano.Tests
             for (int i = 0; i < 0x20; i++)
                 field.Messages.Add(manager.Resources.EncodeString("Hi.{END}"));
             byte[] before = field.Decompressed();
-            byte[] after = LoadSave(manager, field, pDecodeFlow, false);
+            byte[] after = LoadSave(manager, field, pDecodeFlow, false, delegate
+            {
+                // Calls and returns name the script they go to; a shown number's high word counts 65536.
+                foreach (FF7EventObject evt in manager.Entities[0].Scripts.SelectMany(s => s))
+                {
+                    if (evt is EVT_PREQ call) Assert.Contains("[" + call.ScriptId + "] at", evt.ToString());
+                    if (evt is EVT_RETTO ret) Assert.Equal("Exit to script " + ret.ScriptId + " at priority " + ret.Priority, evt.ToString());
+                    if (evt is EVT_WNUMB) Assert.Contains("Value=65540,", evt.ToString());
+                }
+            });
             Assert.Equal(before, after);
         }
 
@@ -149,11 +159,31 @@ namespace Evlano.Tests
                 // IFUB to the end of the script over a SHAKE (no class of its own) and a RET.
                 manager.LoadScriptFromFile(new MadeField().AddEntity("a", Hex("14 10 05 01 00 0A 5E 12 34 56 71 23 45 67 00")).Write(Path.Combine(dir, "A.DAT")), true);
                 FF7EventList script = manager.Entities[0].Scripts[0];
+                // The IF given a real target no longer jumps to the end.
+                ((FF7EventObjectFlow)script[0]).Jump = script[2];
+                manager.SaveScriptInFile(Path.Combine(dir, "A2.DAT"));
+                manager.LoadScriptFromFile(Path.Combine(dir, "A2.DAT"), true);
+                script = manager.Entities[0].Scripts[0];
+                Assert.Same(script[2], ((FF7EventObjectFlow)script[0]).Jump);
                 FF7EventObject copy = manager.CopyEvent(script[1]);
                 Assert.Equal(eventOpCodes.EVT_SHAKE, copy.OpCode);
                 Assert.Equal(8, copy.Size);
                 script.Remove(script[0], true, true);
                 Assert.Equal(2, script.Count);
+
+                // Removing an IF leaves its else a plain jump.
+                manager.LoadScriptFromFile(new MadeField().AddEntity("c", Hex("14 10 05 01 00 04 5F 10 02 5F 00")).Write(Path.Combine(dir, "C.DAT")), true);
+                script = manager.Entities[0].Scripts[0];
+                Assert.Equal(eventFlowTypes.ELSE, script[2].EventType);
+                script.Remove(script[0], true, true);
+                Assert.Equal(eventFlowTypes.JMP, script[1].EventType);
+
+                // A jump replaced by one to elsewhere leaves its old target free to be removed.
+                EVT_JMPF other = new EVT_JMPF();
+                other.Jump = script[2];
+                script[1] = other;
+                script.Remove(script[3], true, true);
+                Assert.Same(script[2], other.Jump);
 
                 // A WAIT cut after its first operand byte.
                 string cut = new MadeField().AddEntity("b", Hex("5F 24 01")).Write(Path.Combine(dir, "B.DAT"));
