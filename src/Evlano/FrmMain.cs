@@ -235,9 +235,9 @@ namespace Evlano
                     pRtf = pRtf.Insert(i + pWords[iWordTest].Length, @"\cf0 ");
                     pRtf = pRtf.Insert(i, pColor);
 
-                    // The next search starts past this match, so the same occurrence is not
-                    // wrapped twice.
-                    iBegin = i + pWords[iWordTest].Length;
+                    // The next search starts past this match and its colour code, so the same
+                    // occurrence is not wrapped twice.
+                    iBegin = i + pColor.Length + pWords[iWordTest].Length;
                 }
             }
             while (i >= 0 && i < pRtf.Length);
@@ -280,7 +280,7 @@ namespace Evlano
             if (iColorPos != -1)
             {
                 int iColorEnd = rtf.IndexOf('}', iColorPos);
-                rtf = rtf.Remove(iColorPos, iColorEnd - iColorPos);
+                rtf = rtf.Remove(iColorPos, iColorEnd - iColorPos + 1);
                 // The \cf1 to \cf3 codes written by ColorationTest depend on these three entries
                 // staying in this order.
                 rtf = rtf.Insert(iColorPos, @"colortbl;\red255\green0\blue0;\red0\green200\blue0;\red0\green0\blue255;}");
@@ -831,6 +831,7 @@ namespace Evlano
             this.tspbBusy.PerformStep();
 
             //Chargement et affichage du background
+            Image oldImage = this.pbField.Image;
             if (File.Exists(tvFiles.SelectedNode.Name.Replace(".DAT",".MIM")))
             {
                 this._ff7Manager.LoadInformationsMIM(tvFiles.SelectedNode.Name.Replace(".DAT", ".MIM"));
@@ -842,6 +843,7 @@ namespace Evlano
             {
                 this.pbField.Image = new Bitmap(pbField.Width, pbField.Height);
             }
+            if (oldImage != null) oldImage.Dispose();
             this.tspbBusy.PerformStep();
 
             this.gbCommands.Enabled = true;

@@ -354,7 +354,9 @@ namespace Evlano {
                 rbPathFile.Checked = true;
             }
             // Disable every action first and enable them only when a path is set; cancelling the
-            // dialog keeps the previous path and reloads it.
+            // dialog keeps the previous path and reloads it. The grid's widths belong to the
+            // previous load, so it is cleared.
+            dgvWin2.Rows.Clear();
             groupBox2.Enabled = false;
             groupBox3.Enabled = false;
             btnEditWin2.Enabled = false;
@@ -375,6 +377,7 @@ namespace Evlano {
                 tbPathIso.Text = ofdPath.FileName;
                 rbPathIso.Checked = true;
             }
+            dgvWin2.Rows.Clear();
             groupBox2.Enabled = false;
             groupBox3.Enabled = false;
             btnEditWin2.Enabled = false;
@@ -456,12 +459,16 @@ namespace Evlano {
         }
 
         private void btnSaveWin2_Click(object sender, EventArgs e) {
+            byte[] widths = (byte[])__win.Sections[2].Clone();
             for (ushort i = 0; i < dgvWin2.RowCount; i++) {
-                // byte.Parse throws on text outside 0–255; rows before the failing one are already
-                // written in memory but not saved.
-                __win.Sections[2][i] =
-                byte.Parse(dgvWin2.Rows[i].Cells[1].Value.ToString());
+                // Text outside 0–255 is refused before any width is taken, so nothing changes in
+                // memory and nothing is saved.
+                if (!byte.TryParse(Convert.ToString(dgvWin2.Rows[i].Cells[1].Value), out widths[i])) {
+                    MessageBox.Show(String.Format("The width of '{0}' must be a number from 0 to 255.", dgvWin2.Rows[i].Cells[0].Value), "An error occured!");
+                    return;
+                }
             }
+            __win.Sections[2] = widths;
             // The radio button picks the target, so saving goes to the loose file or into the disc
             // image.
             if (rbPathFile.Checked) {

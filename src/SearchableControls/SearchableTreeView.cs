@@ -209,6 +209,7 @@ namespace SearchableControls
 
         private void RestoreHideSelection(object sender, EventArgs e)
         {
+            findDialog1.Deactivate -= new EventHandler(RestoreHideSelection);
             HideSelection = true;
         }
 

@@ -50,7 +50,7 @@ namespace Evlano.Tests
                 closer.Interval = 100;
                 closer.Tick += delegate
                 {
-                    Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => !(f is FrmMain) && !(f is FrmOptions));
+                    Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => !(f is FrmMain) && !(f is FrmOptions) && !(f is FrmWindow));
                     if (box != null) { shown.Add(box.Text); box.Close(); }
                 };
                 closer.Start();
@@ -199,6 +199,39 @@ namespace Evlano.Tests
                     Assert.Equal(Color.Black.ToArgb(), colour(end + 9));
                     Assert.Equal(Color.Black.ToArgb(), colour(end - 9));
                     Assert.Equal(Color.Red.ToArgb(), colour(end - 5));
+                }
+            });
+            Directory.Delete(dir, true);
+        }
+
+        [Fact]
+        public void WithColouringOnAShortTableEntryIsColouredOnce()
+        {
+            string dir = MadeField.NewFolder();
+            MadeField.KeepingSettings(delegate
+            {
+                // A table that writes the end code as "[END]", no longer than a colour code.
+                XmlDocument table = new XmlDocument();
+                table.Load(@"data\AsciiTable.xml");
+                ((XmlElement)table.SelectSingleNode("//table[@name='FIELD']/char[@code='255']")).SetAttribute("text", "[END]");
+                string shortEnd = Path.Combine(dir, "ShortEnd.xml");
+                table.Save(shortEnd);
+
+                using (FrmMain form = new FrmMain())
+                {
+                    form.Show();
+                    Application.DoEvents();
+                    form.Coloration = true;
+                    LoadField(form, MadeField.Sample(form.FieldManager.Resources).Write(Path.Combine(dir, "TEST.DAT")));
+                    RunOptions(form, delegate(FrmOptions dialog)
+                    {
+                        Find<TextBox>(dialog, "txtAsciiTable").Text = shortEnd;
+                        Find<Button>(dialog, "btnOK").PerformClick();
+                    });
+
+                    RichTextBox rtb = Find<RichTextBox>(form, "rtbDialogs");
+                    rtb.Select(rtb.Text.IndexOf("Bye.[END]") + 4, 5);
+                    Assert.Equal(Color.Red.ToArgb(), rtb.SelectionColor.ToArgb());
                 }
             });
             Directory.Delete(dir, true);

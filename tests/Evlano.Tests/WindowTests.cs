@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using soldier;
 using Xunit;
 
@@ -64,6 +65,53 @@ namespace Evlano.Tests
             {
                 Directory.Delete(dir, true);
             }
+        }
+
+        [Fact]
+        public void FrmWindowSavesOnlyTheLoadedFilesWidthsAndRefusesAWidthThatIsNoByte()
+        {
+            string dir = MadeField.NewFolder();
+            MadeField.KeepingSettings(delegate
+            {
+                string first = Path.Combine(dir, "first.bin"), second = Path.Combine(dir, "second.bin");
+                byte[] widths = Enumerable.Repeat((byte)6, 16).ToArray();
+                File.WriteAllBytes(first, MadeWindow());
+                File.WriteAllBytes(second, MadeDisc.GzipSections(new[] { Graphics, Tim(0x10, 0x40), widths }, new[] { 0, 0, 1 }));
+                Func<byte[]> saved = delegate { FF7WindowManager win = new FF7WindowManager(@"data\AsciiTable.xml"); win.Load(second); return win.Sections[2]; };
+                using (FrmMain main = new FrmMain())
+                using (FrmWindow form = new FrmWindow())
+                {
+                    main.Show();
+                    form.Show(main);
+                    Application.DoEvents();
+                    Action<string> load = delegate(string pFile)
+                    {
+                        // The file dialog is cancelled, so the path in the box is loaded.
+                        OptionsTests.Find<TextBox>(form, "tbPathFile").Text = pFile;
+                        OptionsTests.ClosingBoxes(() => OptionsTests.Find<Button>(form, "btnPathFile").PerformClick());
+                        OptionsTests.Find<RadioButton>(form, "rbPathFile").Checked = true;
+                    };
+                    DataGridView grid = OptionsTests.Find<DataGridView>(form, "dgvWin2");
+                    Button edit = OptionsTests.Find<Button>(form, "btnEditWin2"), save = OptionsTests.Find<Button>(form, "btnSaveWin2");
+
+                    // Widths shown for the first file, then the second loaded and saved unedited.
+                    load(first);
+                    edit.PerformClick();
+                    load(second);
+                    save.PerformClick();
+                    Assert.Equal(widths, saved());
+
+                    // A width past 255 after a good one: nothing is taken, nothing saved.
+                    edit.PerformClick();
+                    grid.Rows[0].Cells[1].Value = "9";
+                    grid.Rows[1].Cells[1].Value = "256";
+                    Assert.Single(OptionsTests.ClosingBoxes(() => save.PerformClick()));
+                    edit.PerformClick();
+                    Assert.Equal("6", grid.Rows[0].Cells[1].Value.ToString());
+                    Assert.Equal(widths, saved());
+                }
+            });
+            Directory.Delete(dir, true);
         }
 
         [Fact]
