@@ -426,8 +426,8 @@ namespace soldier
                     switch (pWhat)
                     {
                         case (eLoadValues.EVERYTHING):
-                            um.UpdateFile(_datFile, _myParams.START_FAT, _myParams.END_FAT, this.SaveInformationsDAT(), FatFile.FIELD);
-                            um.UpdateFile(_bsxFile, _myParams.START_FAT, _myParams.END_FAT, this.SaveInformationsBSX(), FatFile.FIELD);
+                            _isMovedInIso = um.UpdateFile(_datFile, _myParams.START_FAT, _myParams.END_FAT, this.SaveInformationsDAT(), FatFile.FIELD);
+                            _isMovedInIso |= um.UpdateFile(_bsxFile, _myParams.START_FAT, _myParams.END_FAT, this.SaveInformationsBSX(), FatFile.FIELD);
                             break;
                         case (eLoadValues.SCRIPT_AND_EVENTS):
                             _isMovedInIso = um.UpdateFile(_datFile, _myParams.START_FAT, _myParams.END_FAT, this.SaveInformationsDAT(), FatFile.FIELD);
@@ -1228,14 +1228,19 @@ namespace soldier
                 }
 
                 // For playable characters the bones, parts and the first animations come from the
-                // BCX file in the image. This path always opens _isoFile, so it needs the data to
-                // have been loaded from an ISO.
+                // BCX file in the image, or, for a .BSX loaded from a file, in the file's folder.
                 if (bcxFile.Length > 0) {
-                    FF7UpdateManager umBcx = new FF7UpdateManager(_isoFile);
-                    UInt32 sector;
-                    UInt32 size;
-                    umBcx.ReadFileInformations(_myParams.START_FAT, _myParams.END_FAT, bcxFile, out sector, out size);
-                    MemoryStream msBcx = FF7FieldManager.Decompress(umBcx.ExtractFile(sector, size));
+                    Byte[] bcx;
+                    if (_isoFile == null) {
+                        bcx = File.ReadAllBytes(Path.Combine(Path.GetDirectoryName(Path.GetFullPath(_bsxFile)), bcxFile));
+                    } else {
+                        FF7UpdateManager umBcx = new FF7UpdateManager(_isoFile);
+                        UInt32 sector;
+                        UInt32 size;
+                        umBcx.ReadFileInformations(_myParams.START_FAT, _myParams.END_FAT, bcxFile, out sector, out size);
+                        bcx = umBcx.ExtractFile(sector, size);
+                    }
+                    MemoryStream msBcx = FF7FieldManager.Decompress(bcx);
                     Byte[] buffer = msBcx.GetBuffer();
 					// Inside the BCX the skeleton header offset sits at byte 4. Its bytes +2, +3
 					// and +4 hold the counts of bones, parts and animations.
@@ -2499,8 +2504,8 @@ namespace soldier
                                                  _datFile, i,
                                                  max, _myParams.WINDOW_MAX_X));
                     }
-                    i++;
                 }
+                i++;
             }
             return __msgs;
         }

@@ -93,7 +93,7 @@ namespace soldier
             m_fileIso = pFileIso;
 
             // base filename for frg FILE
-            m_fileFrag = l_fileInfo.FullName.Substring(0, l_fileInfo.FullName.IndexOf(l_fileInfo.Extension)) + ".frg";
+            m_fileFrag = Path.ChangeExtension(l_fileInfo.FullName, ".frg");
         }
 
         /// <summary>
@@ -156,7 +156,10 @@ namespace soldier
             // The scan runs up to pEnd, so the image must be at least that long. Otherwise
             // ReadByte would hit end of file and return -1, which becomes 0xFF after the cast.
             if (new FileInfo(m_fileIso).Length < pEnd)
+            {
+                l_fileIsoStream.Close();
                 throw new FF7Exception("File [" + l_iso.FullName + "] is too small!");
+            }
 
             // set at start of the search
             l_fileIsoStream.Seek(pStart, SeekOrigin.Begin);
@@ -987,6 +990,10 @@ namespace soldier
             l_fieldBin.Write(l_fieldHeader, 0, 8);
             l_fieldBin.Write(l_fieldStream.ToArray(), 0, (int)l_newTailleField);
 
+            // FIELD.BIN is rewritten at its own sector: more sectors would overwrite the file after it.
+            if ((l_fieldBin.Length + m_myParams.D_SIZE - 1) / m_myParams.D_SIZE > (l_taille + m_myParams.D_SIZE - 1) / m_myParams.D_SIZE)
+                throw new FF7Exception("FIELD.BIN no longer fits in its sectors!");
+
             // update FIELD.BIN FAT
             WriteFileInformations(m_myParams.START_FAT, m_myParams.END_FAT, "FIELD.BIN", l_secteur, (uint)l_fieldBin.Length);
 
@@ -1020,7 +1027,7 @@ namespace soldier
             }
 
             // update the field.bin FAT(2)
-            l_fileStream.Write(BitConverter.GetBytes(l_newTailleField), 0, 4);
+            l_fileStream.Write(BitConverter.GetBytes((uint)l_fieldBin.Length), 0, 4);
             l_fileStream.Close();
 
             // Calculate the sectors of the field.bin with his new index and size ! (is the size of the file has really changed ?)
@@ -1053,9 +1060,7 @@ namespace soldier
                 l_count += 8;
             } while ((l_fieldSect != pSecteurInit) && (l_count < l_fieldBin.Length));
 
-            // The loop stops once l_count reaches the length, so a match in the very last entry is
-            // also reported as not found.
-            if (l_count >= l_fieldBin.Length)
+            if (l_fieldSect != pSecteurInit)
                 throw new FF7Exception("File not found in YAMADA.BIN!");
 
             MemoryStream l_cryptStream = new MemoryStream(l_fieldBin);
@@ -1092,17 +1097,11 @@ namespace soldier
                 long fileSize = 0;
                 // verification de la taille de field.bin + new FIELD.DAT < MAX_FIELD_SIZE
                 // verify the size of the new field is not greater than MAX_FIELD_SIZE
-                try
-                {
-                    // Any FF7Exception here is caught and ignored, including the size one thrown
-                    // just below, so an oversized .DAT still goes ahead.
-                    fileSize = FF7FieldManager.Decompress(pBuffer).Length;
-                    if (fileSize > m_myParams.MAX_DAT_SIZE)
-                        throw new FF7Exception(String.Format("File [{2}] is too big ({0} bytes > {1} bytes MAX), it cannot be used by the game!", fileSize, m_myParams.MAX_DAT_SIZE, pFileToAdd));
-                }
-                catch (FF7Exception)
-                {
-                }
+                // A .DAT that does not decompress, or is too big, stops the update before anything
+                // is written.
+                fileSize = FF7FieldManager.Decompress(pBuffer).Length;
+                if (fileSize > m_myParams.MAX_DAT_SIZE)
+                    throw new FF7Exception(String.Format("File [{2}] is too big ({0} bytes > {1} bytes MAX), it cannot be used by the game!", fileSize, m_myParams.MAX_DAT_SIZE, pFileToAdd));
             }
 
             // calculate the FAT of the file in the iso

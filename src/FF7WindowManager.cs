@@ -153,12 +153,12 @@ namespace soldier
         /// </summary>
         public void Load(string pFile)
         {
-            //Mémorise le fichier window.bin
-            m_windowFile = new FileInfo(pFile);
-            if (!m_windowFile.Exists)
+            if (!File.Exists(pFile))
             {
                 throw new FF7Exception("Window.bin file not found!");
             }
+            //Mémorise le fichier window.bin
+            m_windowFile = new FileInfo(pFile);
 
             //réinitialise l'état de chargement
             m_isExtractedFromFile = false;

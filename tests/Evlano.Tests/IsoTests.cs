@@ -36,6 +36,10 @@ namespace Evlano.Tests
                 Assert.Equal("See you.{END}", again.GetMessages(false)[2]);
                 Assert.Equal("Hello there!{END}", again.GetMessages(false)[0]);
                 Assert.Equal(MadeIso.EndFat, new FileInfo(iso).Length);
+                // the second table keeps FIELD.BIN's whole size, as the directory record does
+                byte[] second = new byte[4];
+                using (FileStream fs = File.OpenRead(iso)) { fs.Seek(0x4F698, SeekOrigin.Begin); fs.Read(second, 0, 4); }
+                Assert.Equal(MadeIso.Record(iso, "FIELD.BIN")[1], System.BitConverter.ToUInt32(second, 0));
             }
             finally
             {
@@ -79,6 +83,25 @@ namespace Evlano.Tests
                 FF7FieldManager again = new FF7FieldManager(@"data\AsciiTable.xml");
                 again.LoadFromISO_ScriptOnly(iso, "TEST", false);
                 Assert.Equal(messages[0], again.GetMessages(false)[0]);
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public void FieldTooBigForTheGameIsNotWrittenInTheImage()
+        {
+            FF7FieldManager manager = new FF7FieldManager(@"data\AsciiTable.xml");
+            string dir = MadeField.NewFolder();
+            try
+            {
+                MadeField field = MadeField.Sample(manager.Resources);
+                field.Sections.Add(new byte[80000]);
+                string iso = MadeIso.Make(Path.Combine(dir, "game.bin"), "TEST.DAT", MadeField.Sample(manager.Resources).Build());
+                Assert.Throws<FF7Exception>(() => new FF7UpdateManager(iso).UpdateFieldFile(field.Write(Path.Combine(dir, "TEST.DAT"))));
+                Assert.False(File.Exists(Path.Combine(dir, "game.frg")));
             }
             finally
             {

@@ -21,7 +21,7 @@ namespace Evlano.Tests
             using (FileStream fs = new FileStream(pPath, FileMode.Create))
             {
                 uint sector = YamadaSector + 1;
-                byte[] yamada = new byte[8 * 8];
+                byte[] yamada = new byte[8 * pNames.Length];
                 MemoryStream dir = new MemoryStream();
                 WriteRecord(dir, "\0", 0, 0);
                 WriteRecord(dir, "\u0001", 0, 0);

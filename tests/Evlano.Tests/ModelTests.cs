@@ -129,6 +129,16 @@ namespace Evlano.Tests
                 again.LoadModelsFromFile(file, false);
                 again.SaveModelsInFile();
                 Assert.Equal(loose, File.ReadAllBytes(file));
+
+                // A loose .BSX with a playable character: its skeleton is in the CLOUD.BCX beside it.
+                File.WriteAllBytes(Path.Combine(dir, "CLOUD.BCX"), MadeBcx());
+                file = Path.Combine(dir, "TEST.BSX");
+                File.WriteAllBytes(file, bsx);
+                again.LoadModelsFromFile(file, false);
+                Assert.Equal(50, Assert.Single(again.Models[1].Bones).length);
+                Assert.Equal(4, again.Models[1].Animations.Count);
+                again.SaveModelsInFile();
+                Assert.Equal(bsx, File.ReadAllBytes(file));
             }
             finally
             {
