@@ -209,27 +209,27 @@ namespace soldier
                 if (result > 0xFFFF)
                     throw (new FF7Exception(String.Format("The jump is far too high for the event {0:X}", (Byte)this.OpCode)));
 
-                FF7EventObject learn = null;
+                FF7EventObject longForm = null;
                 switch (this.OpCode)
                 {
                     case eventOpCodes.EVT_JMPF:
-                        learn = new Events.EVT_JMPFL();
+                        longForm = new Events.EVT_JMPFL();
                         break;
 
                     case eventOpCodes.EVT_JMPB:
-                        learn = new Events.EVT_JMPBL();
+                        longForm = new Events.EVT_JMPBL();
                         break;
 
                     case eventOpCodes.EVT_IFUB:
-                        learn = new Events.EVT_IFUBL();
+                        longForm = new Events.EVT_IFUBL();
                         break;
 
                     case eventOpCodes.EVT_IFSW:
-                        learn = new Events.EVT_IFSWL();
+                        longForm = new Events.EVT_IFSWL();
                         break;
 
                     case eventOpCodes.EVT_IFUW:
-                        learn = new Events.EVT_IFUWL();
+                        longForm = new Events.EVT_IFUWL();
                         break;
 
                     // Only these five opcodes have a long form. The key, member and party checks
@@ -240,17 +240,17 @@ namespace soldier
 
                 // Params is shared by reference, so the long form keeps every decoded value,
                 // including Jump.
-                learn.Params = this.Params;
-                ((FF7EventObjectFlow)learn).Jump = this.Jump;
-                ((FF7EventObjectFlow)learn).JumpToEnd = _jmpEndScript;
+                longForm.Params = this.Params;
+                ((FF7EventObjectFlow)longForm).Jump = this.Jump;
+                ((FF7EventObjectFlow)longForm).JumpToEnd = _jmpEndScript;
                 if (this.Jump != null)
-                    this.Jump.Flags.Remove(learn.Id);
+                    this.Jump.Flags.Remove(longForm.Id);
 
                 int i = this.CurrentScript.IndexOf(this);
-                this.CurrentScript[i] = learn;
+                this.CurrentScript[i] = longForm;
 
-                learn.EncodeData();
-                this.Data = learn.Data;
+                longForm.EncodeData();
+                this.Data = longForm.Data;
 
                 // Returns 0 because the replacement has already encoded its own bytes, and they
                 // are also copied into this event's Data. Like every default construction, the new
