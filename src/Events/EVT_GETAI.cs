@@ -38,7 +38,7 @@ namespace soldier.Events
             // EncodeData writes in that same order.
             this.Params.Add("BankT", this.Data[1]);
             this.Params.Add("Entity", this.Data[2]);
-            this.Params.Add("ValueT", this.DecodeOper(this.Data, 3, (zlen)zlen.Z_BYTE));
+            this.Params.Add("ValueT", this.DecodeOper(this.Data, 3, zlen.Z_BYTE));
         }
 
         internal override void EncodeData()

@@ -29,10 +29,8 @@ namespace soldier.Events
             get { return new StrVariables((eventBanks)(int)Params["BankCorner"], (long)Params["ValueCorner"]); }
             set
             {
-                Params["BankCorner"] = (long)(ushort)(eventBanks)value.bank;
-                // The address is cast through eventBanks, unlike the other three setters; the
-                // stored number is still the 16-bit value.
-                Params["ValueCorner"] = (long)(ushort)(eventBanks)value.address;
+                Params["BankCorner"] = (long)(ushort)value.bank;
+                Params["ValueCorner"] = (long)(ushort)value.address;
             }
         }
 

@@ -99,7 +99,7 @@ namespace soldier.Events
 
             // Adds the source bank into the low nibble. Only banks 0 to 15 fit; anything larger
             // spills into the destination nibble.
-            arr[1] += (byte)((byte)Source.bank);
+            arr[1] += (byte)Source.bank;
 
             /// Source
             arr.AddRange(EncodeOper(Source.address, zlen.Z_WORD));

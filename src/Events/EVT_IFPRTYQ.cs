@@ -23,7 +23,7 @@ namespace soldier.Events
         public eventPartyCharactersID CharacterID
         {
             get { return (eventPartyCharactersID)Params["Character"]; }
-            set { Params["Character"] = (byte)(eventPartyCharactersID)value; }
+            set { Params["Character"] = (byte)value; }
         }
 
         internal override void DecodeData()

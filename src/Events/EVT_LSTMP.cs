@@ -35,7 +35,7 @@ namespace soldier.Events
             this.Params.Add("Bank", this.Data[1]);
             // The value is a single byte at offset 2, so on encode any address above 255 is
             // expected to be cut down to one byte by EncodeOper.
-            this.Params.Add("Value", this.DecodeOper(this.Data, 2, (zlen)zlen.Z_BYTE));
+            this.Params.Add("Value", this.DecodeOper(this.Data, 2, zlen.Z_BYTE));
         }
 
         internal override void EncodeData()

@@ -41,7 +41,7 @@ namespace soldier.Events
             // The byte order in the file is opcode, bank, window, variable, then a 16-bit value at
             // offset 4, which is why the keys here are added out of order.
             this.Params.Add("Bank", this.Data[1]);
-            this.Params.Add("Value", this.DecodeOper(this.Data, 4, (zlen)zlen.Z_WORD));
+            this.Params.Add("Value", this.DecodeOper(this.Data, 4, zlen.Z_WORD));
             this.Params.Add("IdWindow", this.Data[2]);
             this.Params.Add("IdVariable", this.Data[3]);
         }

@@ -20,7 +20,7 @@ namespace soldier.Events
             get { return new StrVariables((eventBanks)(int)Params["DstBank"], (long)Params["DstValue"]); }
             set
             {
-                Params["DstBank"] = (long)(ushort)(eventBanks)value.bank;
+                Params["DstBank"] = (long)(ushort)value.bank;
                 Params["DstValue"] = (long)(short)value.address;
             }
         }

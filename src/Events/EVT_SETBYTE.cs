@@ -96,7 +96,7 @@ namespace soldier.Events
             arr.AddRange(EncodeOper(Destination.address, zlen.Z_BYTE));
 
             // Source banks above 15 overflow into the destination nibble.
-            arr[1] += (byte)((byte)Source.bank);
+            arr[1] += (byte)Source.bank;
 
             /// Source
             arr.AddRange(EncodeOper(Source.address, zlen.Z_BYTE));

@@ -51,8 +51,8 @@ namespace soldier.Events
 
             // The sound takes 16 bits at offset 2 and the direction takes 8 bits at offset 4,
             // which fills the 5-byte size.
-            this.Params.Add("ValueS", this.DecodeOper(this.Data, 2, (zlen)zlen.Z_WORD));
-            this.Params.Add("ValueD", this.DecodeOper(this.Data, 4, (zlen)zlen.Z_BYTE));
+            this.Params.Add("ValueS", this.DecodeOper(this.Data, 2, zlen.Z_WORD));
+            this.Params.Add("ValueD", this.DecodeOper(this.Data, 4, zlen.Z_BYTE));
         }
 
         internal override void EncodeData()

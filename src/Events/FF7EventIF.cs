@@ -86,11 +86,11 @@ namespace soldier.Events
             // An IF followed by another IF with the same jump target is the first term of a
             // chained condition, so "Then" is dropped; this reads the next event and assumes one
             // exists.
-            if ( ( this.EventType == eventFlowTypes.IF ) && ( this.CurrentScript[ this.CurrentScript.IndexOf((FF7EventObject)this) + 1 ].GetType().BaseType.Name == "FF7EventIF" ) && ( this.Jump == ((FF7EventObjectFlow)this.CurrentScript[ this.CurrentScript.IndexOf((FF7EventObject)this) + 1 ]).Jump ) )
+            if ( ( this.EventType == eventFlowTypes.IF ) && ( this.CurrentScript[ this.CurrentScript.IndexOf(this) + 1 ].GetType().BaseType.Name == "FF7EventIF" ) && ( this.Jump == ((FF7EventObjectFlow)this.CurrentScript[ this.CurrentScript.IndexOf(this) + 1 ]).Jump ) )
                 s = "If ( [P1] )";
             // An IF whose previous IF shares its jump target continues that chain and is shown as
             // an "And" term.
-            if ( ( this.EventType == eventFlowTypes.IF ) && ( this.CurrentScript.IndexOf((FF7EventObject)this) > 0 ) && ( this.CurrentScript[ this.CurrentScript.IndexOf((FF7EventObject)this) - 1 ].GetType().BaseType.Name == "FF7EventIF" ) && ( this.Jump == ((FF7EventObjectFlow)this.CurrentScript[ this.CurrentScript.IndexOf((FF7EventObject)this) - 1 ]).Jump ) )
+            if ( ( this.EventType == eventFlowTypes.IF ) && ( this.CurrentScript.IndexOf(this) > 0 ) && ( this.CurrentScript[ this.CurrentScript.IndexOf(this) - 1 ].GetType().BaseType.Name == "FF7EventIF" ) && ( this.Jump == ((FF7EventObjectFlow)this.CurrentScript[ this.CurrentScript.IndexOf(this) - 1 ]).Jump ) )
                 s = "And ( [P1] ) Then";
 
             s = s.Replace( "[P1]", FF7EventIF.DecodeCondition( pFirst, pSecond, this.Condition ) );
@@ -235,7 +235,7 @@ namespace soldier.Events
             else {
                 // With no target, the last event of the script acts as the event just before the
                 // target.
-                scrJumpP = (FF7EventObject)this.CurrentScript[ this.CurrentScript.Count - 1 ];
+                scrJumpP = this.CurrentScript[ this.CurrentScript.Count - 1 ];
                 scrJump = null;
             }
 
@@ -248,7 +248,7 @@ namespace soldier.Events
                     this.Jump = ( (FF7EventJMP)scrJumpP ).Jump;
                 if ( scrJump.Params[ "Jump" ] != this.Id ) {
                     this.CurrentScript.Remove( this, false, false );
-                    this.CurrentScript.Insert( this.CurrentScript.IndexOf( scrJump.Params[ "Jump" ] ), (FF7EventObject)this, true );
+                    this.CurrentScript.Insert( this.CurrentScript.IndexOf( scrJump.Params[ "Jump" ] ), this, true );
                 }
                 this.CurrentScript.Remove( scrJumpP, true, true );
                 this.CurrentScript.Remove( scrJump, true, true );
@@ -297,7 +297,7 @@ namespace soldier.Events
             if ( this.Jump != null )
                 scrJumpP = this.CurrentScript[ this.CurrentScript.IndexOf( this.Jump ) - 1 ];
             else
-                scrJumpP = (FF7EventObject)this.CurrentScript[ this.CurrentScript.Count - 1 ];
+                scrJumpP = this.CurrentScript[ this.CurrentScript.Count - 1 ];
 
             // An empty body (the target is the next event) has no body start to loop to.
             if ( this.Jump == scrNext ) {
