@@ -48,7 +48,7 @@ namespace soldier.Events
 			
 			LByte.Add((byte)OpCode);
 			LByte.Add((byte)Amount.bank);
-			if((int)Amount.bank == 0x00)
+			if(Amount.bank == eventBanks.NONE)
 				LByte.AddRange(EncodeOper(Amount.address, zlen.Z_DWRD, false));
 			else
 			{

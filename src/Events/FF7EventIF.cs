@@ -187,7 +187,7 @@ namespace soldier.Events
                     throw new FF7Exception( "[FF7EventIF:checkProperties] Illegal value for the second operand!" );
                 else if ( ( pSize == zlen.Z_WORD ) && ( pSign == true ) && ( ( this.SecondValue.address < short.MinValue ) || ( this.SecondValue.address > short.MaxValue ) ) )
                     throw new FF7Exception( "[FF7EventIF:checkProperties] Illegal value for the second operand!" );
-                else if ( ( pSize == zlen.Z_WORD ) && ( pSign == false ) && ( ( this.SecondValue.address < 0 ) || ( this.SecondValue.address > 65535 ) ) )
+                else if ( ( pSize == zlen.Z_WORD ) && ( pSign == false ) && ( ( this.SecondValue.address < ushort.MinValue ) || ( this.SecondValue.address > ushort.MaxValue ) ) )
                     throw new FF7Exception( "[FF7EventIF:checkProperties] Illegal value for the second operand!" );
             }
 

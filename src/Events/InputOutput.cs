@@ -110,7 +110,7 @@ namespace soldier.Events
             string Source = "";
             // When both banks are zero, the two words are read as literals and combined. High 1
             // and low 4 give 1*65536+4 = 65540.
-            if ((int)pEvent.SourceHigh.bank == 0 && (int)pEvent.SourceLow.bank == 0)
+            if (pEvent.SourceHigh.bank == eventBanks.NONE && pEvent.SourceLow.bank == eventBanks.NONE)
             {
                 Source = string.Format("{0}", (pEvent.SourceHigh.address * 65536) + pEvent.SourceLow.address);
             }
