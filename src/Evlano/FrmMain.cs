@@ -173,7 +173,7 @@ namespace Evlano
         /// highlights the control words, and then puts the caret back with no selection. Returns the
         /// offset where the line ends.
         /// </summary>
-        private int Colorationdd(int pSelection)
+        private int ColorationLine(int pSelection)
         {
             int iCursor;
             int iStart = pSelection;
@@ -1036,7 +1036,7 @@ namespace Evlano
         private void rtbDialogs_TextChanged(object sender, EventArgs e)
         {
             // The line being edited is recoloured, except while the whole text is reassigned.
-            if (this._coloration && !this._bigColor) this.Colorationdd(rtbDialogs.SelectionStart);
+            if (this._coloration && !this._bigColor) this.ColorationLine(rtbDialogs.SelectionStart);
         }
 
         #region Designer
