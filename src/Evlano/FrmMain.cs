@@ -144,10 +144,10 @@ namespace Evlano
                 string[] legend = { 
                     _ff7Manager.Resources.AsciiTableExtract[(ushort)255].Replace("{", @"\{").Replace("}", @"\}")
                 };
-                sRtf = ColorationTest(legend, @"\cf1 ", sRtf);
+                sRtf = ColorationRtf(legend, @"\cf1 ", sRtf);
 
                 string[] sep = { SEPARATOR };
-                sRtf = ColorationTest(sep, @"\cf2 ", sRtf);
+                sRtf = ColorationRtf(sep, @"\cf2 ", sRtf);
 
                 string[] words = { 
                     _ff7Manager.Resources.AsciiTableExtract[(ushort)224].Replace("{", @"\{").Replace("}", @"\}"),
@@ -155,7 +155,7 @@ namespace Evlano
                     _ff7Manager.Resources.AsciiTableExtract[(ushort)232].Replace("{", @"\{").Replace("}", @"\}"),
                     _ff7Manager.Resources.AsciiTableExtract[(ushort)65244].Replace("{", @"\{").Replace("}", @"\}"),
                 };
-                sRtf = ColorationTest(words, @"\cf3 ", sRtf);
+                sRtf = ColorationRtf(words, @"\cf3 ", sRtf);
 
                 // _bigColor is true only while the whole Rtf is reassigned in one go. It is reset
                 // right after.
@@ -203,7 +203,7 @@ namespace Evlano
         /// picks the earliest match at or after iBegin among all the words. The loop ends when no
         /// word is found, because i then stays at pRtf.Length.
         /// </summary>
-        private string ColorationTest(string[] pWords, string pColor, string pRtf)
+        private string ColorationRtf(string[] pWords, string pColor, string pRtf)
         {
             int iBegin = 0;
             int iWordTest = -1;
@@ -281,7 +281,7 @@ namespace Evlano
             {
                 int iColorEnd = rtf.IndexOf('}', iColorPos);
                 rtf = rtf.Remove(iColorPos, iColorEnd - iColorPos + 1);
-                // The \cf1 to \cf3 codes written by ColorationTest depend on these three entries
+                // The \cf1 to \cf3 codes written by ColorationRtf depend on these three entries
                 // staying in this order.
                 rtf = rtf.Insert(iColorPos, @"colortbl;\red255\green0\blue0;\red0\green200\blue0;\red0\green0\blue255;}");
             }
