@@ -100,7 +100,7 @@ namespace soldier
             int oldFileSize = 0;
 
             //ecrit le flux memoire
-            MemoryStream ramGusagi = new MemoryStream();
+            MemoryStream windowStream = new MemoryStream();
 
             int currentSect = 0;
             foreach (byte[] section in m_sections)
@@ -108,43 +108,43 @@ namespace soldier
                 oldFileSize += section.Length;
 
                 //ecrit le buffer compresse
-                MemoryStream romGusagi = new MemoryStream();
-                GZipOutputStream sapiensHistory = new GZipOutputStream(romGusagi);
-                sapiensHistory.SetLevel(9);
-                sapiensHistory.Write(section, 0, section.Length);
-                sapiensHistory.Finish();
-                romGusagi.Capacity = (int)romGusagi.Length;
-                sapiensHistory.Close();
+                MemoryStream compStream = new MemoryStream();
+                GZipOutputStream gzipOutput = new GZipOutputStream(compStream);
+                gzipOutput.SetLevel(9);
+                gzipOutput.Write(section, 0, section.Length);
+                gzipOutput.Finish();
+                compStream.Capacity = (int)compStream.Length;
+                gzipOutput.Close();
                 // Only the first 2 of the 4 bytes BitConverter gives are written, which is the low
                 // 16 bits on little-endian Windows; 300 becomes 2C 01. The compressed size comes
                 // first, as LoadSections expects.
-                ramGusagi.Write(BitConverter.GetBytes(romGusagi.ToArray().Length), 0, 2);
+                windowStream.Write(BitConverter.GetBytes(compStream.ToArray().Length), 0, 2);
 
-                ramGusagi.Write(BitConverter.GetBytes(section.Length), 0, 2);
+                windowStream.Write(BitConverter.GetBytes(section.Length), 0, 2);
 
                 // The third header field is 0 for sections 0 and 1 and 1 for section 2. Indices
                 // past 2 get no field, so the list must hold exactly three sections.
                 switch (currentSect)
                 {
                     case 0:
-                        ramGusagi.Write(BitConverter.GetBytes(0), 0, 2);
+                        windowStream.Write(BitConverter.GetBytes(0), 0, 2);
                         break;
                     case 1:
-                        ramGusagi.Write(BitConverter.GetBytes(0), 0, 2);
+                        windowStream.Write(BitConverter.GetBytes(0), 0, 2);
                         break;
                     case 2:
-                        ramGusagi.Write(BitConverter.GetBytes(1), 0, 2);
+                        windowStream.Write(BitConverter.GetBytes(1), 0, 2);
                         break;
                 }
                 currentSect += 1;
-                ramGusagi.Write(romGusagi.ToArray(), 0, romGusagi.ToArray().Length );
+                windowStream.Write(compStream.ToArray(), 0, compStream.ToArray().Length );
             }
             // Two zero bytes follow the last section.
-            ramGusagi.WriteByte(0);
-            ramGusagi.WriteByte(0);
+            windowStream.WriteByte(0);
+            windowStream.WriteByte(0);
 
-            ramGusagi.Close();
-            return ramGusagi.ToArray();
+            windowStream.Close();
+            return windowStream.ToArray();
         }
 
         /// <summary>
