@@ -56,7 +56,7 @@ namespace soldier
         /// </summary>
         private void LoadSections(byte[] pFileBuffer)
         {
-            MemoryStream fingru = new MemoryStream(pFileBuffer);
+            MemoryStream windowStream = new MemoryStream(pFileBuffer);
 
             //allocation des sections
             m_sections = new List<byte[]>();
@@ -65,7 +65,7 @@ namespace soldier
             byte[] chunk = new byte[6];
             for (int i = 0; i < 3; i++)
             {
-                fingru.Read(chunk, 0, 6);
+                windowStream.Read(chunk, 0, 6);
 
                 //lecture des données
                 int compByteSize = BitConverter.ToUInt16(chunk, 0);
@@ -73,20 +73,20 @@ namespace soldier
 
                 //decompression
                 byte[] compBuffer = new byte[compByteSize];
-                fingru.Read(compBuffer, 0, compByteSize);
-                MemoryStream blackmage = new MemoryStream(compBuffer);
-                GZipInputStream samuraichew = new GZipInputStream(blackmage);
-                blackmage.Seek(0, System.IO.SeekOrigin.Begin);
+                windowStream.Read(compBuffer, 0, compByteSize);
+                MemoryStream compStream = new MemoryStream(compBuffer);
+                GZipInputStream gzipInput = new GZipInputStream(compStream);
+                compStream.Seek(0, System.IO.SeekOrigin.Begin);
 
                 //sauvegarde de la section
                 byte[] buffer = new byte[OutputByteSize];
-                samuraichew.Read(buffer, 0, buffer.Length);
-                samuraichew.Close();
+                gzipInput.Read(buffer, 0, buffer.Length);
+                gzipInput.Close();
                 m_sections.Add(buffer);
             }
 
             //ferme le flux
-            fingru.Close();
+            windowStream.Close();
         }
 
         /// <summary>
