@@ -398,7 +398,7 @@ namespace soldier
                 {
                     // 0xF9 starts a back-reference: the next byte holds length in its top two bits
                     // and distance in its low six.
-                    if (_sections[(int)pNum][str + l] == 249) // 0xF9
+                    if (_sections[(int)pNum][str + l] == _myParams.FLG_COMP)
                     {
                         byte cmd = _sections[(int)pNum][str + l + 1];
                         int offset = str + l - (cmd & 63) - 1;
