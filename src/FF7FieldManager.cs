@@ -1151,7 +1151,7 @@ namespace soldier
             curOffset += 4;
 
             _mh.unk = new Byte[4];
-            msFile.Seek((Int32)curOffset, SeekOrigin.Begin);
+            msFile.Seek(curOffset, SeekOrigin.Begin);
             msFile.Read(_mh.unk, 0, _mh.unk.Length);
 
             _models = new List<FF7FieldModel>();
@@ -1178,7 +1178,7 @@ namespace soldier
                 model.num_bones = fdec[curOffset++];
 
                 model.unk3 = new Byte[11];
-                msFile.Seek((Int32)curOffset, SeekOrigin.Begin);
+                msFile.Seek(curOffset, SeekOrigin.Begin);
                 msFile.Read(model.unk3, 0, model.unk3.Length);
                 curOffset += 11;
 
@@ -1256,7 +1256,7 @@ namespace soldier
                     // reads the local ones.
                     model.num_animations += num_anims;
 					
-					Int32 skeletonOffset = (Int32)BitConverter.ToInt32(buffer, (Int32)skeleton_offset + 28);
+					Int32 skeletonOffset = BitConverter.ToInt32(buffer, (Int32)skeleton_offset + 28);
 					// The high bit of the stored offset is a flag and is cleared to get a file
 					// position.
 					skeletonOffset &= Int32.MaxValue;
@@ -1275,11 +1275,11 @@ namespace soldier
                 else {
                     // Les bones ne sont utilisés que pour les persos
                     model.bones = ReadBones(msFile, model.num_bones, curOffset);
-                    curOffset += (Int32)(model.num_bones * 4);
+                    curOffset += model.num_bones * 4;
 
                     // Les parts ne sont utilisés que pour les persos, les chiens qui sont avec le joueur exceptés
                     model.parts = ReadParts(msFile, model.num_parts, curOffset);
-                    curOffset += (Int32)(model.num_parts * 32);
+                    curOffset += model.num_parts * 32;
                 }
 
                 // Lecture des animations
@@ -2361,7 +2361,7 @@ namespace soldier
                                     IdMessage++;
                                 }
 
-                                UpdateWindow(__l, (Int32)IdWindow, IdMessage, pRedimLgn, pRedimCol);
+                                UpdateWindow(__l, IdWindow, IdMessage, pRedimLgn, pRedimCol);
                             }
 
                             // The search resumes after the message, skipping any event inserted
