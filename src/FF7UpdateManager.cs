@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Collections.Generic;
-using soldier.kernel;
 using ICSharpCode.SharpZipLib.GZip;
 using soldier.Properties;
 

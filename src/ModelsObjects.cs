@@ -414,6 +414,3 @@ namespace soldier {
 		YAMADA = 1
 	}
 }
-
-// FF7UpdateManager names this namespace in its usings; the disc tables' types live in soldier.
-namespace soldier.kernel { }
