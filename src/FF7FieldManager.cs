@@ -1842,8 +1842,8 @@ namespace soldier
             pDebutChoix = -1;
             pFinChoix = -1;
 
-            Boolean test = false;
-            Boolean test2 = false;
+            Boolean accent = false;
+            Boolean largeChar = false;
             // previous only matters after an accent byte, so its initial value is never used for a
             // lookup. A message emptied in the editor has no first character to start from.
             Char previous = (Char)0;   // Sauvegarde du caractère précédent pour utiliser Sizetable! (valeur bidon pour l'instant)
@@ -1854,21 +1854,21 @@ namespace soldier
                 // at prefix*256 + next byte.
                 if ((byt >= 250) && (byt <= 254))		        // Accentuation de caractère
                 {
-                    test = true;
+                    accent = true;
                     previous = byt;
                 }
                 else
                 {
-                    if (test)						            // Nouvelle valeur pour nombre de col
+                    if (accent)						            // Nouvelle valeur pour nombre de col
                     {
                         // If this pair appears anywhere in the message, the whole maximum width is
                         // scaled by 2.5.
                         if (byt == 233)                     // Caractère en 2,5 fois plus grand.
                         {
-                            test2 = true;
+                            largeChar = true;
                         }
                         pNbCol += _res.SizeTable[(UInt16)((previous * 256) + (Byte)byt)];
-                        test = false;
+                        accent = false;
                     }
                     else 
                     {
@@ -1911,7 +1911,7 @@ namespace soldier
                 }
             }
 
-            if (test2)
+            if (largeChar)
             {
                 maxCol = (Int32) (maxCol * 2.5);
             }
