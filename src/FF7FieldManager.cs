@@ -1151,7 +1151,7 @@ namespace soldier
             curOffset += 4;
 
             _mh.unk = new Byte[4];
-            msFile.Seek((Int32)curOffset, SeekOrigin.Begin);
+            msFile.Seek(curOffset, SeekOrigin.Begin);
             msFile.Read(_mh.unk, 0, _mh.unk.Length);
 
             _models = new List<FF7FieldModel>();
@@ -1178,7 +1178,7 @@ namespace soldier
                 model.num_bones = fdec[curOffset++];
 
                 model.unk3 = new Byte[11];
-                msFile.Seek((Int32)curOffset, SeekOrigin.Begin);
+                msFile.Seek(curOffset, SeekOrigin.Begin);
                 msFile.Read(model.unk3, 0, model.unk3.Length);
                 curOffset += 11;
 
@@ -1256,7 +1256,7 @@ namespace soldier
                     // reads the local ones.
                     model.num_animations += num_anims;
 					
-					Int32 skeletonOffset = (Int32)BitConverter.ToInt32(buffer, (Int32)skeleton_offset + 28);
+					Int32 skeletonOffset = BitConverter.ToInt32(buffer, (Int32)skeleton_offset + 28);
 					// The high bit of the stored offset is a flag and is cleared to get a file
 					// position.
 					skeletonOffset &= Int32.MaxValue;
@@ -1275,11 +1275,11 @@ namespace soldier
                 else {
                     // Les bones ne sont utilisés que pour les persos
                     model.bones = ReadBones(msFile, model.num_bones, curOffset);
-                    curOffset += (Int32)(model.num_bones * 4);
+                    curOffset += model.num_bones * 4;
 
                     // Les parts ne sont utilisés que pour les persos, les chiens qui sont avec le joueur exceptés
                     model.parts = ReadParts(msFile, model.num_parts, curOffset);
-                    curOffset += (Int32)(model.num_parts * 32);
+                    curOffset += model.num_parts * 32;
                 }
 
                 // Lecture des animations
@@ -1842,8 +1842,8 @@ namespace soldier
             pDebutChoix = -1;
             pFinChoix = -1;
 
-            Boolean test = false;
-            Boolean test2 = false;
+            Boolean accent = false;
+            Boolean largeChar = false;
             // previous only matters after an accent byte, so its initial value is never used for a
             // lookup. A message emptied in the editor has no first character to start from.
             Char previous = (Char)0;   // Sauvegarde du caractère précédent pour utiliser Sizetable! (valeur bidon pour l'instant)
@@ -1854,21 +1854,21 @@ namespace soldier
                 // at prefix*256 + next byte.
                 if ((byt >= 250) && (byt <= 254))		        // Accentuation de caractère
                 {
-                    test = true;
+                    accent = true;
                     previous = byt;
                 }
                 else
                 {
-                    if (test)						            // Nouvelle valeur pour nombre de col
+                    if (accent)						            // Nouvelle valeur pour nombre de col
                     {
                         // If this pair appears anywhere in the message, the whole maximum width is
                         // scaled by 2.5.
                         if (byt == 233)                     // Caractère en 2,5 fois plus grand.
                         {
-                            test2 = true;
+                            largeChar = true;
                         }
                         pNbCol += _res.SizeTable[(UInt16)((previous * 256) + (Byte)byt)];
-                        test = false;
+                        accent = false;
                     }
                     else 
                     {
@@ -1911,7 +1911,7 @@ namespace soldier
                 }
             }
 
-            if (test2)
+            if (largeChar)
             {
                 maxCol = (Int32) (maxCol * 2.5);
             }
@@ -2361,7 +2361,7 @@ namespace soldier
                                     IdMessage++;
                                 }
 
-                                UpdateWindow(__l, (Int32)IdWindow, IdMessage, pRedimLgn, pRedimCol);
+                                UpdateWindow(__l, IdWindow, IdMessage, pRedimLgn, pRedimCol);
                             }
 
                             // The search resumes after the message, skipping any event inserted
